@@ -1,0 +1,11 @@
+namespace Melvovan.Models.Common
+{
+    /// <summary>
+    /// Kind of approval step: information only, or action required.
+    /// </summary>
+    public enum ApproverAction
+    {
+        ForYourInformation,
+        ForYourAction
+    }
+}

@@ -1,0 +1,10 @@
+namespace Melvovan.Models.Common
+{
+    /// <summary>
+    /// Category of broadcast messages pushed to clients.
+    /// </summary>
+    public enum BroadcastMessageCategories
+    {
+        WorkItems
+    }
+}

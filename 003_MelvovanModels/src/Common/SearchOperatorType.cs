@@ -1,0 +1,10 @@
+namespace Melvovan.Models.Common
+{
+    public enum SearchOperatorType
+    {
+        /// <summary>
+        /// Ways a search text can be matched.
+        /// </summary>
+        Equals, StartsWith, Contains, EndsWith
+    }
+}
