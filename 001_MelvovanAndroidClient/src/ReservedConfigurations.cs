@@ -51,7 +51,7 @@ namespace Melvovan.AndroidClient
 
         public static Language DefaultLanguage
         {
-            get { return Language.Default; }
+            get { return Language.English; }
         }
 
         public static int HttpClientTimeOut

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 namespace Melvovan.Shared
 {
-    [Serializable]
     public class MelvovanApiException :Exception
     {
         /// <summary>

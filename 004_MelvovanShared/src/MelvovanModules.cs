@@ -12,6 +12,7 @@ namespace Melvovan.Shared
         PerformanceManagement,
         LearningManagement,
         Attendance,
-        NotificationManagement
+        NotificationManagement,
+        ConcurrentApplication
     }
 }

@@ -29,7 +29,7 @@ namespace Melvovan.WebAPI.Facade
         /// <param name="targetEmployeeNumber">Target employee number.</param>
         /// <param name="language">Defines the current language for the api results.</param>
         /// <param name="cancellationToken"></param>
-        public async Task<Employee> GetEmployeeProfileAsync(string targetEmployeeNumber, Language language = Language.EN, CancellationToken cancellationToken = default)
+        public async Task<Employee> GetEmployeeProfileAsync(string targetEmployeeNumber, Language language = Language.English, CancellationToken cancellationToken = default)
         {
             var requestUri = BuildUri(Settings.ServiceOrigin, $"/Employee/{targetEmployeeNumber}");
             return await SendRequestAsync<Employee>(requestUri, HttpMethod.Get, null, language, null, cancellationToken).ConfigureAwait(false);
@@ -40,7 +40,7 @@ namespace Melvovan.WebAPI.Facade
         /// </summary>
         /// <param name="targetEmployeeNumber">Target employee number.</param>
         /// <param name="language">Defines the current language for the api results.</param>
-        public FileDownloadEndpointInfo GetEmployeeProfilePicEndpoint(string targetEmployeeNumber, Language language = Language.EN)
+        public FileDownloadEndpointInfo GetEmployeeProfilePicEndpoint(string targetEmployeeNumber, Language language = Language.English)
         {
             // A null, empty or blank number is replaced, so the URL never contains an empty path
             // segment.
@@ -68,7 +68,7 @@ namespace Melvovan.WebAPI.Facade
         /// <param name="targetEmployeeNumber">Target employee number.</param>
         /// <param name="language">Defines the current language for the api results.</param>
         /// <param name="cancellationToken"></param>
-        public async Task<FileStreamInfo> GetEmployeeProfilePicAsync(string targetEmployeeNumber, Language language = Language.EN, CancellationToken cancellationToken = default)
+        public async Task<FileStreamInfo> GetEmployeeProfilePicAsync(string targetEmployeeNumber, Language language = Language.English, CancellationToken cancellationToken = default)
         {
             // Unlike the endpoint builder above, this method has no fallback for a blank number,
             // so a blank value is sent as it stands.
@@ -85,7 +85,7 @@ namespace Melvovan.WebAPI.Facade
         /// <param name="targetEmployeeNumber">Target employee number.</param>
         /// <param name="language">Defines the current language for the api results.</param>
         /// <param name="cancellationToken"></param>
-        public async Task<EmployeeShortProfile> GetEmployeeShortProfileAsync(string targetEmployeeNumber, Language language = Language.EN, CancellationToken cancellationToken = default)
+        public async Task<EmployeeShortProfile> GetEmployeeShortProfileAsync(string targetEmployeeNumber, Language language = Language.English, CancellationToken cancellationToken = default)
         {
             var requestUri = BuildUri(Settings.ServiceOrigin, $"/Employee/{targetEmployeeNumber}/ShortProfile");
             return await SendRequestAsync<EmployeeShortProfile>(requestUri, HttpMethod.Get, null, language, null, cancellationToken).ConfigureAwait(false);
@@ -98,7 +98,7 @@ namespace Melvovan.WebAPI.Facade
         /// <param name="targetEmployeeNumber">Target employee number.</param>
         /// <param name="language">Defines the current language for the api results.</param>
         /// <param name="cancellationToken"></param>
-        public async Task<List<Subordinate>> GetEmployeeSubordinatesAsync(string targetEmployeeNumber, Language language = Language.EN, CancellationToken cancellationToken = default)
+        public async Task<List<Subordinate>> GetEmployeeSubordinatesAsync(string targetEmployeeNumber, Language language = Language.English, CancellationToken cancellationToken = default)
         {
             var requestUri = BuildUri(Settings.ServiceOrigin, $"/Employee/{targetEmployeeNumber}/Subordinates");
             return await SendRequestAsync<List<Subordinate>>(requestUri, HttpMethod.Get, null, language, null, cancellationToken).ConfigureAwait(false);
@@ -112,7 +112,7 @@ namespace Melvovan.WebAPI.Facade
         /// <param name="pageSize">Page size to avoid large result sets.</param>
         /// <param name="language">Defines the current language for the api results.</param>
         /// <param name="cancellationToken"></param>
-        public async Task<List<ConcurrentOutput>> GetEmployeeConcurrentOutputAsync(string targetEmployeeNumber, int pageNumber = 1, int pageSize = 999999, Language language = Language.EN, CancellationToken cancellationToken = default)
+        public async Task<List<ConcurrentOutput>> GetEmployeeConcurrentOutputAsync(string targetEmployeeNumber, int pageNumber = 1, int pageSize = 999999, Language language = Language.English, CancellationToken cancellationToken = default)
         {
             // By default the first page is requested with a page size of 999999, which in practice
             // asks for everything in one call. Lower the page size when result sets can be large.
@@ -127,7 +127,7 @@ namespace Melvovan.WebAPI.Facade
         /// </summary>
         /// <param name="targetEmployeeNumber">Target employee number.</param>
         /// <param name="requestID">The unique ID of the concurrent output request.</param>
-        public FileDownloadEndpointInfo GetEmployeeConcurrentOutputDetailsEndpoint(string targetEmployeeNumber, long requestID, Language language = Language.EN)
+        public FileDownloadEndpointInfo GetEmployeeConcurrentOutputDetailsEndpoint(string targetEmployeeNumber, long requestID, Language language = Language.English)
         {
             // This builds the same path that GetEmployeeConcurrentOutputDetailsAsync requests.
             // Keep the two in step so a client-side download hits the same resource.
@@ -147,7 +147,7 @@ namespace Melvovan.WebAPI.Facade
         /// <param name="requestID">The unique ID of the concurrent output request.</param>
         /// <param name="language">Defines the current language for the api results.</param>
         /// <param name="cancellationToken"></param>
-        public async Task<FileStreamInfo> GetEmployeeConcurrentOutputDetailsAsync(string targetEmployeeNumber, long requestID, Language language = Language.EN, CancellationToken cancellationToken = default)
+        public async Task<FileStreamInfo> GetEmployeeConcurrentOutputDetailsAsync(string targetEmployeeNumber, long requestID, Language language = Language.English, CancellationToken cancellationToken = default)
         {
             var requestUri = BuildUri(Settings.ServiceOrigin, $"/Employee/{targetEmployeeNumber}/ConcurrentOutput/{requestID}");
             // The output is returned as a raw stream, because its content is a file and not JSON.

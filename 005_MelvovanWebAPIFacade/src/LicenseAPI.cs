@@ -25,7 +25,7 @@ namespace Melvovan.WebAPI.Facade
         /// </summary>
         /// <param name="language">Defines the current language for the api results.</param>
         /// <param name="cancellationToken"></param>
-        public async Task<LicenseSummary> GetLicenseSummary(bool includeStatistics, Language language = Language.EN, CancellationToken cancellationToken = default)
+        public async Task<LicenseSummary> GetLicenseSummary(bool includeStatistics, Language language = Language.English, CancellationToken cancellationToken = default)
         {
             // The flag is formatted by bool.ToString, so it is sent as "True" or "False" with a
             // capital first letter. Unlike the other paths, this path has no leading slash.
@@ -42,7 +42,7 @@ namespace Melvovan.WebAPI.Facade
         /// Fetches the licensed modules
         /// </summary>
         /// <param name="language">Defines the current language for the api results.</param>
-        public async Task<List<MelvovanModules>> GetLicenseModules(Language language = Language.EN, CancellationToken cancellationToken = default)
+        public async Task<List<MelvovanModules>> GetLicenseModules(Language language = Language.English, CancellationToken cancellationToken = default)
         {
             var requestUri = BuildUri(Settings.ServiceOrigin, "License/Modules");
             return await SendRequestAsync<List<MelvovanModules>>(requestUri, HttpMethod.Get, null, language, null, cancellationToken).ConfigureAwait(false);

@@ -22,7 +22,7 @@ namespace Melvovan.WebAPI.Facade
 
         #endregion
 
-        public async Task<List<WorkItem>> GetEmployeeWorkItemsAsync(string targetEmployeeNumber, int pageSize, int pageNumber, string notificationIDs = "", string deviceID = "", Language language = Language.EN, CancellationToken cancellationToken = default)
+        public async Task<List<WorkItem>> GetEmployeeWorkItemsAsync(string targetEmployeeNumber, int pageSize, int pageNumber, string notificationIDs = "", string deviceID = "", Language language = Language.English, CancellationToken cancellationToken = default)
         {
             // The values are put into the query without escaping. Empty notificationIDs and
             // deviceID are still sent as empty parameters. The parameter order here is pageSize
@@ -31,14 +31,14 @@ namespace Melvovan.WebAPI.Facade
             return await SendRequestAsync<List<WorkItem>>(requestUri, HttpMethod.Get, null, language, null, cancellationToken).ConfigureAwait(false);
         }
 
-        public async Task<NotificationInfo> GetNotificationDetailsAsync(string targetEmployeeNumber, long notificationID, bool isPending, Language language = Language.EN, CancellationToken cancellationToken = default)
+        public async Task<NotificationInfo> GetNotificationDetailsAsync(string targetEmployeeNumber, long notificationID, bool isPending, Language language = Language.English, CancellationToken cancellationToken = default)
         {
             // isPending is sent as "True" or "False", as formatted by bool.ToString.
             var requestUri = BuildUri(Settings.ServiceOrigin, $"/Employee/{targetEmployeeNumber}/Requests/{notificationID}", $"?isPending={isPending}");
             return await SendRequestAsync<NotificationInfo>(requestUri, HttpMethod.Get, null, language, null, cancellationToken).ConfigureAwait(false);
         }
 
-        public async Task<GenericResult> SubmitWorkItemActionAsync(string targetEmployeeNumber, long notificationID, WorkItemActionRequest workItemActionRequest, Language language = Language.EN, CancellationToken cancellationToken = default)
+        public async Task<GenericResult> SubmitWorkItemActionAsync(string targetEmployeeNumber, long notificationID, WorkItemActionRequest workItemActionRequest, Language language = Language.English, CancellationToken cancellationToken = default)
         {
             // The caller's request object is changed here. Its NotificationID is overwritten with
             // the one in the path, so the body and the URL always name the same notification.
@@ -52,7 +52,7 @@ namespace Melvovan.WebAPI.Facade
         }
 
         public async Task<List<OperationError>> SubmitWorkItemsMultipleActionsAsync(string targetEmployeeNumber,List<WorkItemActionRequest> workItemActionRequests,
-            Language language = Language.EN, CancellationToken cancellationToken = default)
+            Language language = Language.English, CancellationToken cancellationToken = default)
         {
             // For a batch of actions, the server returns one error entry per failed action instead
             // of a single result. Each request carries its own NotificationID, which is not set
@@ -64,14 +64,14 @@ namespace Melvovan.WebAPI.Facade
             return await SendRequestAsync<List<OperationError>>(requestUri, HttpMethod.Post, null, language, content, cancellationToken).ConfigureAwait(false);
         }
 
-        public async Task<List<PendingRequest>> GetEmployeePendingRequestsAsync(string targetEmployeeNumber, Language language = Language.EN, CancellationToken cancellationToken = default)
+        public async Task<List<PendingRequest>> GetEmployeePendingRequestsAsync(string targetEmployeeNumber, Language language = Language.English, CancellationToken cancellationToken = default)
         {
             var requestUri = BuildUri(Settings.ServiceOrigin, $"/Employee/{targetEmployeeNumber}/Requests/Pending");
             return await SendRequestAsync<List<PendingRequest>>(requestUri, HttpMethod.Get, null, language, null, cancellationToken).ConfigureAwait(false);
         }
 
 
-        public async Task<GenericResult> EscalatePendingRequestsAsync(string targetEmployeeNumber, long notificationID, Language language = Language.EN, CancellationToken cancellationToken = default)
+        public async Task<GenericResult> EscalatePendingRequestsAsync(string targetEmployeeNumber, long notificationID, Language language = Language.English, CancellationToken cancellationToken = default)
         {
             var requestUri = BuildUri(Settings.ServiceOrigin, $"/Employee/{targetEmployeeNumber}/Requests/{notificationID}/Escalate");
             // The POST has no body. The notification is identified by the path alone.
@@ -79,7 +79,7 @@ namespace Melvovan.WebAPI.Facade
         }
 
         public async Task<List<EmployeeListEntry>> GetEmployeeListAsync(string targetEmployeeNumber, long notificationID, string action, string searchExpression, SearchOperatorType searchOperator,
-            int pageNumber = 1, int pageSize = 999999, Language language = Language.EN, CancellationToken cancellationToken = default)
+            int pageNumber = 1, int pageSize = 999999, Language language = Language.English, CancellationToken cancellationToken = default)
         {
             // The search expression and action are put into the query without escaping, so
             // characters such as "&" or "#" would break the query. The operator is sent as its

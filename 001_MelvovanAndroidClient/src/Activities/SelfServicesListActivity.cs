@@ -309,7 +309,7 @@ namespace Melvovan.AndroidClient.Activities
 			{
 				if (selfServices != null)
 				{
-					if (MelvovanApp.CurrentLanguage == Language.AR)
+					if (MelvovanApp.CurrentLanguage == Language.Arabic)
 						foundServices = selfServices.Where(service => service.DescriptionAR.ToLower().Contains(searchExpression.ToLower())).OrderBy(service => service.Sequence).ToList();
 					else
 						foundServices = selfServices.Where(service => service.DescriptionEN.ToLower().Contains(searchExpression.ToLower())).OrderBy(service => service.Sequence).ToList();
@@ -426,7 +426,7 @@ namespace Melvovan.AndroidClient.Activities
 			ImageView serviceIcon = (ImageView)viewHolder.ReferencedViews["serviceIcon"];
 			ImageView serviceArrow = (ImageView)viewHolder.ReferencedViews["serviceArrow"];
 
-			serviceName.Text = MelvovanApp.CurrentLanguage == Language.AR ? dataItem.DescriptionAR : dataItem.DescriptionEN;
+			serviceName.Text = MelvovanApp.CurrentLanguage == Language.Arabic ? dataItem.DescriptionAR : dataItem.DescriptionEN;
 			// The arrow appears only on services that have at least one child, matching the click
 			// rule below that opens a form only for leaves.
 			serviceArrow.Visibility = (selfServices.Where(t => t.ParentID == dataItem.ServiceID).FirstOrDefault() == null) ? ViewStates.Invisible : ViewStates.Visible;

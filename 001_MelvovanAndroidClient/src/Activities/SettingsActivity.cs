@@ -118,7 +118,7 @@ namespace Melvovan.AndroidClient.Activities
 
 		private void UiLanguageSpinner_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
 		{
-			Language language = e.Position == 0 ? Language.AR : Language.EN;
+			Language language = e.Position == 0 ? Language.Arabic : Language.English;
 
 			// The spinner can report the already-active language. Only a real change triggers a
 			// recreate and re-registration.

@@ -33,7 +33,7 @@ namespace Melvovan.AndroidClient.Data
         /// </summary>
         public static string APICode => "SS1";
 
-        public static Language DefaultLanguage => Language.AR;
+        public static Language DefaultLanguage => Language.Arabic;
 
         /// <summary>
         /// Value is in seconds, so 120 means a two-minute limit.

@@ -6,6 +6,7 @@ namespace Melvovan.Models.Common
     public enum ApproverAction
     {
         ForYourInformation,
-        ForYourAction
+        ForYourAction,
+        Approve = ForYourAction
     }
 }

@@ -10,6 +10,9 @@ namespace Melvovan.Models.Common
         WorkItemsSync,
         RequestSubmitted,
         TransactionUpdated,
-        TransactionDeleted
+        TransactionDeleted,
+        NotificationReceived,
+        NotificationDeleted,
+        NotificationsStatusChanged
     }
 }

@@ -6,6 +6,7 @@ namespace Melvovan.Models.Common
     public enum NativeManagerFlags
     {
         NativeManager, // 0 - Native Manager
-        ActingManager // 1 - Acting Manager
+        ActingManager, // 1 - Acting Manager
+        Indirect
     }
 }

@@ -5,6 +5,6 @@ namespace Melvovan.Models.Common
         /// <summary>
         /// Ways a search text can be matched.
         /// </summary>
-        Equals, StartsWith, Contains, EndsWith
+        Equals, StartsWith, Contains, EndsWith, Like, Possessive, Items
     }
 }

@@ -9,6 +9,11 @@ namespace Melvovan.Models.Common
         Create, // 1
         Update, // 2
         UpdateApproved, // 3
-        DeleteApproved // 4
+        DeleteApproved, // 4
+        Delegate,
+        Save,
+        New = Create,
+        Edit = Update,
+        Delete = DeleteApproved
     }
 }

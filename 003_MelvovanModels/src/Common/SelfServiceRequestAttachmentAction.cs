@@ -7,6 +7,7 @@ namespace Melvovan.Models.Common
     {
         Add, // 0
         Update, // 1
-        Delete
+        Delete,
+        Remove = Delete
     }
 }

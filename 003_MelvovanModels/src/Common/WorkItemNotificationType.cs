@@ -14,6 +14,20 @@ namespace Melvovan.Models.Common
         GeneralPublicAnouncements, //5
         GeneralSilentNotifications,
         GeneralOtherNotificaions,
-        Error
+        Error,
+        TaskAssigned,
+        TaskUpdated,
+        TaskEscalation,
+        TaskDue,
+        HighPriorityWorkItems,
+        OldWorkItem,
+        WorkItemSummaryNotification,
+        Approval,
+        Calculation,
+        Entry,
+        ScheduleEntry,
+        MedicalQuestionnaire,
+        MoreInfoRequest,
+        MoreInfoResponse
     }
 }

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melvovan.Models.Common;
-using Melvovan.Models.Common.ViewModels;
 using Melvovan.Models.HumanResources;
 using Melvovan.Models.PerformanceManagement;
-using Melvovan.Models.PerformanceManagement.ValueObjects;
 using Melvovan.Models.PerformanceManagement.ViewModels;
 using Melvovan.Shared;
 
@@ -224,7 +222,7 @@ namespace Melvovan.Models.ObjectMappers
         /// in the body.
         /// </summary>
         public static ObjectiveTrackDetailsViewModel MapObjectivesTrack(IEnumerable<ObjectiveTrackDetails> objectivesTrack, IEnumerable<Lookup> uomLookup,
-           Language language = Language.En)
+           Language language = Language.English)
         {
             if (objectivesTrack == null) return null;
 
@@ -272,7 +270,7 @@ namespace Melvovan.Models.ObjectMappers
                 // English and Hijri.
                 objectivesTimeline.Add(new ObjectivesTimelineViewModel
                 {
-                    MonthNameAR = MonthNames.GetMonthName(objective.ActionDate),
+                    MonthNameAR = MonthNames.GetMonthName(objective.ActionDate, false),
                     MonthNameHijriAR = MonthNames.GetMonthName(objective.ActionDate, false, true),
                     MonthNameEN = MonthNames.GetMonthName(objective.ActionDate, true),
                     MonthNameHijriEN = MonthNames.GetMonthName(objective.ActionDate, true, true),

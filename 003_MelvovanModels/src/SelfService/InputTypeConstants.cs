@@ -11,6 +11,14 @@ namespace Melvovan.Models.SelfService
         TimeInput=3,
         SelectionShortList=4,
         SelectionListOfValues=5,
-        SelectionLongListOfValues=6
+        SelectionLongListOfValues=6,
+        GeneralInput=TextInput,
+        Text=TextInput,
+        Number=NumericInput,
+        Date=DateInput,
+        Time=TimeInput,
+        Selection=SelectionShortList,
+        LOV=SelectionListOfValues,
+        LOVSearch=SelectionLongListOfValues
     }
 }
