@@ -11,7 +11,7 @@ namespace Melvovan.AndroidClient
     {
         public static String AuthorityOrigin
         {
-            get { return "https://portal.example:5000"; }
+            get { return "http://localhost:5000"; }
         }
 
         public static String ClientID
@@ -41,7 +41,7 @@ namespace Melvovan.AndroidClient
 
         public static String ServiceOrigin
         {
-            get { return "https://portal.example:5001"; }
+            get { return "http://localhost:5001"; }
         }
 
         public static string APICode
