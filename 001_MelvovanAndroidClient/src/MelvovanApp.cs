@@ -177,7 +177,7 @@ namespace Melvovan.AndroidClient
         /// </summary>
         private static void HandleMelvovanApiException(MelvovanApiException ex, Context context, AlertDisplayMode mode, string errorMessage, bool enforceLog, Action callBack = null)
         {
-            if (ex.StatusCode == Shared.HttpImprov.ServiceResponseStatusCode.UnAuthorized)
+            if (ex.StatusCode == System.Net.HttpStatusCode.Unauthorized)
             {
                 Activity activity = context as Activity;
                 if (activity != null && !activity.GetType().Equals(typeof(LoginActivity)))
@@ -274,7 +274,7 @@ namespace Melvovan.AndroidClient
             }
         }
 
-        public static Android.App.ProgressDialog ShowProgressDialog(Context context, string message, bool calncelable)
+        public static Android.App.ProgressDialog ShowProgressDialog(Context context, string message, bool calncelable = false)
         {
             var dialog = new Android.App.ProgressDialog(context);
             dialog.SetMessage(message);

@@ -16,7 +16,7 @@ namespace Melvovan.AndroidClient
 			}
 		}
 
-		public class Integer
+		public partial class Integer
 		{
 			static Integer()
 			{
@@ -60,7 +60,7 @@ namespace Melvovan.AndroidClient
 			public const int status_bar_notification_info_maxnum = 2131296271;
 		}
 
-		public class Interpolator
+		public partial class Interpolator
 		{
 			static Interpolator()
 			{
@@ -80,7 +80,7 @@ namespace Melvovan.AndroidClient
 			public const int mtrl_linear_out_slow_in = 2131361795;
 		}
 
-		public class Layout
+		public partial class Layout
 		{
 			static Layout()
 			{
@@ -426,7 +426,7 @@ namespace Melvovan.AndroidClient
 			public const int upload_file_dialog = 2131427494;
 		}
 
-		public class Menu
+		public partial class Menu
 		{
 			static Menu()
 			{
@@ -444,7 +444,7 @@ namespace Melvovan.AndroidClient
 			public const int transactions_menu = 2131492866;
 		}
 
-		public class Mipmap
+		public partial class Mipmap
 		{
 			static Mipmap()
 			{
@@ -458,7 +458,7 @@ namespace Melvovan.AndroidClient
 			public const int ic_launcher = 2131558400;
 		}
 
-		public class String
+		public partial class String
 		{
 			static String()
 			{

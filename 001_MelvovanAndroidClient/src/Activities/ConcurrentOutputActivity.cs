@@ -13,6 +13,7 @@ using System.Globalization;
 using Melvovan.AndroidClient.Helpers;
 using Melvovan.Models.HumanResources;
 using Melvovan.AndroidClient.Data;
+using Melvovan.AndroidClient.Identity;
 using Android.App;
 using Melvovan.Models.Common;
 using System.Threading;

@@ -11,6 +11,7 @@ using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
 using Melvovan.AndroidClient.Data;
+using Melvovan.AndroidClient.Identity;
 using Melvovan.AndroidClient.Fragments;
 using Melvovan.AndroidClient.Helpers;
 using Melvovan.Models.HumanResources;
@@ -275,7 +276,7 @@ namespace Melvovan.AndroidClient.Activities
             // An empty string is used so that a zero count shows no badge text.
             string notificationsCountValue = TotalNotifications > 0 ? TotalNotifications.ToString() : "";
             string workItemsCountValue = employeeWorkItems != null && employeeWorkItems.WorkItemsCount > 0 ? employeeWorkItems.WorkItemsCount.ToString() : "";
-            Utils.SetCountBadge(uiHomeTabLayout.GetTabAt(1).CustomView, workItemsCountValue, (int)Graphics.SpecialAccentTextColor, (int)Graphics.SpecialAccentColor, tabCountBadgelayoutParams);
+            Utils.SetCountBadge((ViewGroup)uiHomeTabLayout.GetTabAt(1).CustomView, workItemsCountValue, (int)Graphics.SpecialAccentTextColor, (int)Graphics.SpecialAccentColor, tabCountBadgelayoutParams);
         }
 
         private void ManageMultiSelectionState() {

@@ -15,7 +15,6 @@ using Android.Views;
 using Melvovan.AndroidClient.Helpers;
 using Melvovan.AndroidClient.Data;
 
-using Melvovan.Models.Exceptions;
 using Melvovan.Models.LearningManagement;
 using Melvovan.Models.Common;
 using Melvovan.Models;

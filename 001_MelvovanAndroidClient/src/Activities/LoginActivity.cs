@@ -196,7 +196,7 @@ namespace Melvovan.AndroidClient.Activities
                     var needToRefreshColors = NeedToRefreshClientColors(CachedDataObjects.ClientAPIInfo, response);
                     CachedDataObjects.ClientAPIInfo = response;
 
-                    MelvovanApp.InitializeApplication(boundToDisplayMetrics: true);
+                    MelvovanApp.InitializeApplication(force: true);
 
                     // Colours take effect only after the activity is rebuilt; the first successful
                     // ping always triggers this because there is nothing to compare against.
@@ -222,18 +222,18 @@ namespace Melvovan.AndroidClient.Activities
                         MelvovanApp.HandleException(ex, this, AlertDisplayMode.Dialog
                             , GetString(Resource.String.err_service_not_supported)
                             , false
-                            , action: HandleServiceConnectionFailure);
+                            , callBack: HandleServiceConnectionFailure);
                     else
                         MelvovanApp.HandleException(ex, this, AlertDisplayMode.Dialog
                             , GetString(Resource.String.err_service_origin_invalid)
                             , false
-                            , action: HandleServiceConnectionFailure);
+                            , callBack: HandleServiceConnectionFailure);
                 }
                 catch (System.InvalidOperationException ex)
                 {
                     errors = true;
                     Busy = false;
-                    MelvovanApp.HandleException(ex, this, AlertDisplayMode.Dialog, GetString(Resource.String.err_service_url_bad_format), false, action: HandleServiceConnectionFailure);
+                    MelvovanApp.HandleException(ex, this, AlertDisplayMode.Dialog, GetString(Resource.String.err_service_url_bad_format), false, callBack: HandleServiceConnectionFailure);
                 }
                 catch (System.Exception ex)
                 {
@@ -241,7 +241,7 @@ namespace Melvovan.AndroidClient.Activities
                     Busy = false;
                     // Every failure in this block ends with HandleServiceConnectionFailure, which
                     // closes the screen.
-                    MelvovanApp.HandleException(ex, this, AlertDisplayMode.Dialog, GetString(Resource.String.err_service_unreachable_label), true, action: HandleServiceConnectionFailure);
+                    MelvovanApp.HandleException(ex, this, AlertDisplayMode.Dialog, GetString(Resource.String.err_service_unreachable_label), true, callBack: HandleServiceConnectionFailure);
                 }
             }
             // Also reached on logout intents, where errors stays false because no ping ran.
@@ -291,7 +291,7 @@ namespace Melvovan.AndroidClient.Activities
             uiLoginTitle.Visibility = ViewStates.Visible;
 
             // Loaded with no target view, only so it is ready when a later screen needs it.
-            await Graphics.LoadImageFromUrl(MelvovanApp.ClientAPIService.GetAbstractImageEndpoint().Url);
+            await Graphics.LoadImageFromUrl(MelvovanApp.ClientAPIService.GetAbstractImageEndpoint().Url, null);
         }
 
         #endregion

@@ -525,7 +525,7 @@ namespace Melvovan.AndroidClient.Activities
                 for (int rowIndex = 0; rowIndex < notificationInfo.DetailsTable.Count; rowIndex++)
                 {
                     row = new TableRow(this);
-                    DetailsTableRow detailsRow = notificationInfo.DetailsTable[rowIndex];
+                    RequestRow detailsRow = notificationInfo.DetailsTable[rowIndex];
 
                     // Row 0, 2, and so on are shaded. The header is inserted at index 0
                     // afterwards, so the first shaded row appears directly under it.
@@ -883,10 +883,10 @@ namespace Melvovan.AndroidClient.Activities
                 // A non-empty Result is an error message from the server. An empty Result means
                 // success: other screens are told through a broadcast, and this screen closes.
                 if (!String.IsNullOrWhiteSpace(actionResponse.Result))
-                    MelvovanApp.ShowMessage(this, Models.Common.AlertDisplayMode.Dialog, GetString(Resource.String.prgTitleError), actionResponse.Result);
+                    MelvovanApp.ShowMessage(this, AlertDisplayMode.Dialog, GetString(Resource.String.prgTitleError), actionResponse.Result);
                 else
                 {
-                    Intent localIntent = new Intent(BroadcastMessageTypes.NotificationStateChanges.ToString());
+                    Intent localIntent = new Intent(BroadcastMessageTypes.NotificationDeleted.ToString());
                     localIntent.PutExtra("notificationIDs", notificationInfo.Head.NotificationID.ToString());
                     localIntent.PutExtra("userName", CachedDataObjects.User.UserName);
 
@@ -987,11 +987,11 @@ namespace Melvovan.AndroidClient.Activities
                 // error.
                 if (actionResponse != null && !String.IsNullOrWhiteSpace(actionResponse.Result))
                 {
-                    MelvovanApp.ShowMessage(this, Models.Common.AlertDisplayMode.Dialog, GetString(Resource.String.prgTitleError), actionResponse.Result, Resource.Drawable.ic_error_white_24dp);
+                    MelvovanApp.ShowMessage(this, AlertDisplayMode.Dialog, GetString(Resource.String.prgTitleError), actionResponse.Result, Resource.Drawable.ic_error_white_24dp);
                 }
                 else
                 {
-                    MelvovanApp.ShowMessage(this, Models.Common.AlertDisplayMode.Dialog, GetString(Resource.String.btnSubmit), GetString(Resource.String.NA_prgSubmitEscalationDone), Resource.Drawable.ic_check_white_24dp);
+                    MelvovanApp.ShowMessage(this, AlertDisplayMode.Dialog, GetString(Resource.String.btnSubmit), GetString(Resource.String.NA_prgSubmitEscalationDone), Resource.Drawable.ic_check_white_24dp);
                 }
             }
             catch (Exception ex)
@@ -1093,7 +1093,7 @@ namespace Melvovan.AndroidClient.Activities
 
             var endpoint = MelvovanApp.SelfServiceManagementService.GetAttachmentEndpoint(CachedDataObjects.User?.EmployeeNumber, notificationInfo.PageCode, attachment.MediaID, "", -1, MelvovanApp.CurrentLanguage);
             Helpers.Utils.DownloadFile(this, endpoint, attachment.FileName, attachment.Title, attachment.Description);
-            MelvovanApp.ShowMessage(this, Models.Common.AlertDisplayMode.Toast, "", GetString(Resource.String.prgFileDownloadInBackgroundMessage));
+            MelvovanApp.ShowMessage(this, AlertDisplayMode.Toast, "", GetString(Resource.String.prgFileDownloadInBackgroundMessage));
         }
 
         void UiH_FROM_USER_AVATAR_Click(object sender, EventArgs e)

@@ -13,11 +13,8 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 
-using XamDroid.FitChart;
-using XamDroid.FitChart.Models;
 
 using Melvovan.AndroidClient.Data;
-using Melvovan.AndroidClient.Distribution;
 using Melvovan.AndroidClient.Helpers;
 using Melvovan.AndroidClient.Identity;
 using Melvovan.Models.NotificationsManagement;

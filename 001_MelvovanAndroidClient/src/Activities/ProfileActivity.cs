@@ -205,7 +205,7 @@ namespace Melvovan.AndroidClient.Activities
 
 				if(isVacantManager)
 				{
-					uiProfileToolbarHeaderAvatar.SetImageDrawable(GetDrawable(Resource.Drawable.Icon_Vacant_Manager).SetDrawableTint((int)Graphics.DefaultPrimaryTextColorAlpha));
+					uiProfileToolbarHeaderAvatar.SetImageDrawable(Graphics.SetDrawableTint(GetDrawable(Resource.Drawable.Icon_Vacant_Manager), (int)Graphics.DefaultPrimaryTextColorAlpha));
 				}
 				else
 				{

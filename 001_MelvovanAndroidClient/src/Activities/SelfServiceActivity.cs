@@ -22,7 +22,6 @@ using Melvovan.AndroidClient.Fragments;
 using Melvovan.AndroidClient.Helpers;
 using Melvovan.Models.Common;
 using Melvovan.Models.HumanResources;
-using Melvovan.Models.Notifications;
 using Melvovan.Models.SelfService;
 using Melvovan.Shared;
 using Object = Java.Lang.Object;
@@ -773,10 +772,10 @@ namespace Melvovan.AndroidClient.Activities
             // The caller gets Ok whether or not the approver list is shown.
             SetResult((Result)Result.Ok);
             // For Edit, the request came from a notification, so a broadcast asks for that
-            // notification to be marked read.
+            // notification to leave the work list.
             if (selfServiceRequest.Action == SelfServiceRequestActionType.Edit)
             {
-                Intent broadcastMessage = new Intent(BroadcastMessageTypes.MarkNotificationAsRead.ToString());
+                Intent broadcastMessage = new Intent(BroadcastMessageTypes.NotificationDeleted.ToString());
                 broadcastMessage.PutExtra("notificationIDs", selfServiceRequest.NotificationID.ToString());
                 broadcastMessage.PutExtra("userName", CachedDataObjects.User.UserName);
                 SendBroadcast(broadcastMessage);

@@ -109,7 +109,7 @@ namespace Melvovan.AndroidClient.Activities
                 uiSubordinateDashboardToolbarHeaderSubtitle.Text = !string.IsNullOrWhiteSpace(targetEmployeeInfo.TargetEmployeePosition) ? targetEmployeeInfo.TargetEmployeePosition : " ";
 
                 // The default avatar set just above stays visible until this load replaces it.
-                Helpers.Graphics.LoadAvatar(MelvovanApp.HumanResourcesService.GetEmployeeProfilePicEndpoint(targetEmployeeInfo.TargetEmployeeNumber, MelvovanApp.CurrentLanguage).Url, uiSubordinateDashboardToolbarHeaderAvatar, Helpers.AvatarSizeConstants.Large);
+                Helpers.Graphics.LoadAvatar(MelvovanApp.HumanResourcesService.GetEmployeeProfilePicEndpoint(targetEmployeeInfo.TargetEmployeeNumber, MelvovanApp.CurrentLanguage).Url, uiSubordinateDashboardToolbarHeaderAvatar, Helpers.AvatarSizeConstants.Large, (int)Helpers.Graphics.SpecialPrimaryTextColorAlpha);
             }
         }
 

@@ -14,10 +14,6 @@ using Android.Graphics;
 using Android.Support.V4.Widget;
 using Android.Support.V7.Widget;
 
-using Com.Github.Mikephil.Charting.Charts;
-using Com.Github.Mikephil.Charting.Data;
-using Com.Github.Mikephil.Charting.Animation;
-using Com.Github.Mikephil.Charting.Components;
 using Android.Support.Design.Widget;
 
 using FFImageLoading;
@@ -156,7 +152,7 @@ namespace Melvovan.AndroidClient.Activities
             if (targetEmployeeInfo != null)
             {
                 // The picture URL depends on the current language as well as the employee number.
-                Graphics.LoadAvatar(MelvovanApp.HumanResourcesService.GetEmployeeProfilePicEndpoint(targetEmployeeInfo.TargetEmployeeNumber, MelvovanApp.CurrentLanguage).Url, uiTargetEmployeeAvatar);
+                Graphics.LoadAvatar(MelvovanApp.HumanResourcesService.GetEmployeeProfilePicEndpoint(targetEmployeeInfo.TargetEmployeeNumber, MelvovanApp.CurrentLanguage).Url, uiTargetEmployeeAvatar, AvatarSizeConstants.Small, (int)Graphics.DefaultAccentColorAlpha);
                 uiTargetEmployeeName.Text = targetEmployeeInfo.TargetEmployeeName;
                 uiTargetEmployeePosition.Text = targetEmployeeInfo.TargetEmployeePosition;
                 uiTargetEmployeeInfo.Visibility = ViewStates.Visible;
@@ -169,7 +165,7 @@ namespace Melvovan.AndroidClient.Activities
 
         private async Task LoadEmployeeTrainingHistory()
         {
-            employeeTrainingHistory = null;
+            this.employeeTrainingHistory = null;
             // The local shadows the field, so the field stays null until the call completes; an
             // exception leaves it null. With no target employee the signed-in user's number is
             // used, and a missing cached user passes null.

@@ -16,7 +16,6 @@ using Calligraphy;
 using Melvovan.AndroidClient.CustomControls;
 using Melvovan.AndroidClient.Data;
 using Melvovan.AndroidClient.Helpers;
-using Melvovan.AndroidClient.Helpers.AccessCard;
 using Melvovan.Models.Common;
 using Melvovan.Models.HumanResources;
 using Melvovan.Models.SelfService;

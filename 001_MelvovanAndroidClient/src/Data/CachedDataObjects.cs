@@ -2,7 +2,6 @@ using Melvovan.AndroidClient.CustomControls;
 using Melvovan.AndroidClient.Helpers;
 using Melvovan.AndroidClient.Identity;
 using Melvovan.Models.Common;
-using Melvovan.Models.TicketsManagement;
 using Melvovan.Shared;
 using System;
 using System.Collections.Generic;

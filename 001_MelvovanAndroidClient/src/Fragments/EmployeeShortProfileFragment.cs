@@ -8,7 +8,6 @@ using Android.Widget;
 using Android.App;
 using Melvovan.AndroidClient.Helpers;
 using Melvovan.Models.HumanResources;
-using Melvovan.WebAPI.Facade.HumanResources;
 using Android.Content.PM;
 using Android.Net;
 using Android.Content;

@@ -7,6 +7,7 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Android.Support.V4.App;
+using FragmentManager = Android.Support.V4.App.FragmentManager;
 
 namespace Melvovan.AndroidClient.Helpers
 {

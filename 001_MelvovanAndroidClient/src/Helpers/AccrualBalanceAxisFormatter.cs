@@ -3,7 +3,7 @@ using Android.Util;
 using MikePhil.Charting.Components;
 using MikePhil.Charting.Formatter;
 
-namespace Melvovan.Droid.Helpers
+namespace Melvovan.AndroidClient.Helpers
 {
     /// <summary>
     /// Throwable is used as the base class only to get a Java peer for the chart interface.

@@ -5,7 +5,7 @@ using MikePhil.Charting.Data;
 using MikePhil.Charting.Formatter;
 using MikePhil.Charting.Util;
 
-namespace Melvovan.Droid.Helpers
+namespace Melvovan.AndroidClient.Helpers
 {
     public class AccrualBalanceValeFormatter : Java.Lang.Throwable, IValueFormatter
     {

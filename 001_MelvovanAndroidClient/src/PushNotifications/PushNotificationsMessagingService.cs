@@ -7,15 +7,15 @@ using Android.OS;
 using Android.Runtime;
 using Android.Support.V4.App;
 using Android.Widget;
-using Melvovan.Droid.Data;
-using Melvovan.Droid.Helpers;
+using Melvovan.AndroidClient.Data;
+using Melvovan.AndroidClient.Helpers;
+using Melvovan.Models.Common;
+using Melvovan.Models.NotificationsManagement;
 using Melvovan.Shared;
-using Melvovan.Shared.Models;
-using Melvovan.Shared.Services;
 using Firebase.Messaging;
 using static Android.Support.V4.App.NotificationCompat;
 
-namespace Melvovan.Droid.PushNotifications
+namespace Melvovan.AndroidClient.PushNotifications
 {
     [Service]
     [IntentFilter(new[] { "com.google.firebase.MESSAGING_EVENT" })]
@@ -49,16 +49,18 @@ namespace Melvovan.Droid.PushNotifications
 
             if (!string.IsNullOrWhiteSpace(messageType))
             {
-                if (messageType.ToUpper() == BroadcastMessageTypes.WorkItemAdded.ToString().ToUpper())
+                // The older work item names are still taken alongside the broadcast names the app
+                // listens for.
+                if (messageType.ToUpper() == BroadcastMessageTypes.WorkItemAdded.ToString().ToUpper() || messageType.ToUpper() == BroadcastMessageTypes.NotificationReceived.ToString().ToUpper())
                 {
                     // Not awaited; the work continues after this method returns.
                     HandleWorkItemAddedNotification(message);
                 }
-                else if (messageType.ToUpper() == BroadcastMessageTypes.WorkItemClosed.ToString().ToUpper())
+                else if (messageType.ToUpper() == BroadcastMessageTypes.WorkItemClosed.ToString().ToUpper() || messageType.ToUpper() == BroadcastMessageTypes.NotificationDeleted.ToString().ToUpper())
                 {
                     HandleWorkItemClosedNotification(message);
                 }
-                else if (messageType.ToUpper() == BroadcastMessageTypes.WorkItemsSync.ToString().ToUpper())
+                else if (messageType.ToUpper() == BroadcastMessageTypes.WorkItemsSync.ToString().ToUpper() || messageType.ToUpper() == BroadcastMessageTypes.NotificationsStatusChanged.ToString().ToUpper())
                 {
                     // Closed and sync messages are only broadcast inside the app package; the
                     // receivers decide what to cancel or reload.
@@ -75,12 +77,15 @@ namespace Melvovan.Droid.PushNotifications
                 var notificationIDs = message.Data["notificationIDs"];
                 // Drops messages meant for another user on a shared device. If no one is logged
                 // in, the exception thrown here is swallowed and nothing is shown.
-                if (message.Data["userName"].ToLower() == CachedDataObjects.LoginInfo.UserName.ToLower())
+                if (message.Data["userName"].ToLower() == CachedDataObjects.User.UserName.ToLower())
                 {
-                    var loginInfo = CachedDataObjects.LoginInfo;
-                    if (loginInfo != null)
+                    var user = CachedDataObjects.User;
+                    if (user != null)
                     {
-                        var newWorkItems = await EmployeeDataService.GetEmployeeWorkItemsByNotificationIDsAsync(Common.GetLinkUrl(loginInfo.apiLinks, "employeeWorkItems"), MelvovanApp.IsArabicLocale ? "AR" : "EN", notificationIDs);
+                        // The IDs come '#'-separated, so one page as large as their count holds them
+                        // all.
+                        int notificationsCount = notificationIDs.Split(new[] { '#' }, StringSplitOptions.RemoveEmptyEntries).Length;
+                        var newWorkItems = await MelvovanApp.NotificationManagementService.GetEmployeeWorkItemsAsync(user.EmployeeNumber, notificationsCount, 1, notificationIDs, Utils.GetDeviceID(this), MelvovanApp.CurrentLanguage);
 
                         if (newWorkItems != null)
                         {
@@ -94,29 +99,34 @@ namespace Melvovan.Droid.PushNotifications
                             foreach (var newWorkItem in newWorkItems)
                             {
                                 string ls_photoUrlWithSize = "";
-                                if (newWorkItem != null && newWorkItem.apiLinks != null)
+                                if (newWorkItem != null && !string.IsNullOrWhiteSpace(newWorkItem.FromEmployeeNumber))
                                 {
-                                    ls_photoUrlWithSize = Common.GetLinkUrl(newWorkItem.apiLinks, "employeeAvatar");
+                                    ls_photoUrlWithSize = MelvovanApp.HumanResourcesService.GetEmployeeProfilePicEndpoint(newWorkItem.FromEmployeeNumber, MelvovanApp.CurrentLanguage).Url;
                                 }
-                                // A blank URL is passed through when the item has no avatar link.
-                                var _movieImage = await Graphics.LoadAvatarForPushNotificationAvatar(ls_photoUrlWithSize, global::Android.App.Application.Context, new global::Android.Util.Size(100, 100));
+                                // A blank URL is passed through when the sender has no employee number.
+                                var _movieImage = await Graphics.LoadAvatarForPushNotificationAvatar(ls_photoUrlWithSize, new global::Android.Util.Size(100, 100));
+
+                                // Maps a 64-bit ID into int range: 2147483650 becomes 3. Values
+                                // beyond twice int.MaxValue still overflow. Two items mapping to
+                                // the same ID make Add throw, which is swallowed, so the whole
+                                // batch is then not shown.
+                                var notifcationID = newWorkItem.NotificationID > int.MaxValue ? (int)(newWorkItem.NotificationID - int.MaxValue) : (int)(newWorkItem.NotificationID);
 
                                 var resultIntent = new Intent(this, typeof(NotificationActionIntent));
                                 resultIntent.SetAction("OpenNotification");
-                                resultIntent.PutExtra("notificationDetailsUrl", Common.GetLinkUrl(newWorkItem.apiLinks, "notificationDetails"));
-                                // Request code 0 with no flags means all items share one pending
-                                // intent slot; the system keeps the extras of the first one
-                                // created, so later items may open the first item's details URL.
-                                var resultPendingIntent = PendingIntent.GetService(this, 0, resultIntent, 0);
-                                var notificationType = MelvovanApp.NotificationsSystem.ResolveNotificationType(newWorkItem.NOTIFICATION_TYPE);
+                                resultIntent.PutExtra("notificationID", newWorkItem.NotificationID);
+                                // The notification ID is the request code, so each item keeps its
+                                // own pending intent and opens its own details.
+                                var resultPendingIntent = PendingIntent.GetService(this, notifcationID, resultIntent, 0);
+                                var notificationType = ResolveNotificationType(newWorkItem.NotificationType);
 
                                 var _builder = MelvovanApp.NotificationsSystem.GetNotificationBuilder(notificationType)
-                                .SetSmallIcon(Resource.Drawable.small_icon)
-                                .SetContentTitle(newWorkItem.FROM_USER)
-                                .SetContentText(newWorkItem.SUBJECT)
-                                .SetStyle(new NotificationCompat.BigTextStyle().BigText(newWorkItem.SUBJECT))
+                                .SetSmallIcon(Resource.Drawable.icon)
+                                .SetContentTitle(newWorkItem.FromUser)
+                                .SetContentText(newWorkItem.Subject)
+                                .SetStyle(new NotificationCompat.BigTextStyle().BigText(newWorkItem.Subject))
                                 .SetLargeIcon(_movieImage)
-                                .SetColor(Graphics.ClientPrimaryColor.ToArgb())
+                                .SetColor(Graphics.SpecialPrimaryColor.ToArgb())
                                 .SetAutoCancel(true)
                                 .SetGroup(NotificationsSystem.WORK_LIST_GROUP_CODE)
                                 .SetGroupAlertBehavior(NotificationCompat.GroupAlertChildren)
@@ -124,11 +134,6 @@ namespace Melvovan.Droid.PushNotifications
                                 .SetContentIntent(resultPendingIntent)
                                 .SetDeleteIntent(notificationDeleteActionPendingIntent);
 
-                                // Maps a 64-bit ID into int range: 2147483650 becomes 3. Values
-                                // beyond twice int.MaxValue still overflow. Two items mapping to
-                                // the same ID make Add throw, which is swallowed, so the whole
-                                // batch is then not shown.
-                                var notifcationID = newWorkItem.NOTIFICATION_ID > int.MaxValue ? (int)(newWorkItem.NOTIFICATION_ID - int.MaxValue) : (int)(newWorkItem.NOTIFICATION_ID);
                                 LocalNotifications.Add(notifcationID, _builder.Build());
                             }
 
@@ -138,9 +143,9 @@ namespace Melvovan.Droid.PushNotifications
                             // item, each with the item as JSON, limited to this package.
                             foreach (var newWorkItem in newWorkItems)
                             {
-                                Intent workItemAdededNotificationcastIntent = new Intent(BroadcastMessageTypes.WorkItemAdded.ToString());
+                                Intent workItemAdededNotificationcastIntent = new Intent(BroadcastMessageTypes.NotificationReceived.ToString());
                                 workItemAdededNotificationcastIntent.SetPackage(PackageName);
-                                workItemAdededNotificationcastIntent.PutExtra("notificationInfo", Common.SerializeObjectJson(newWorkItem));
+                                workItemAdededNotificationcastIntent.PutExtra("notificationInfo", CommonOperations.SerializeObjectJson(newWorkItem));
                                 SendBroadcast(workItemAdededNotificationcastIntent);
                             }
                         }
@@ -154,7 +159,7 @@ namespace Melvovan.Droid.PushNotifications
 
         private void HandleWorkItemClosedNotification(RemoteMessage message)
         {
-            Intent closeWorkItemIntent = new Intent(BroadcastMessageTypes.WorkItemClosed.ToString());
+            Intent closeWorkItemIntent = new Intent(BroadcastMessageTypes.NotificationDeleted.ToString());
             closeWorkItemIntent.SetPackage(PackageName);
             closeWorkItemIntent.PutExtra("notificationIDs", message.Data["notificationIDs"]);
             closeWorkItemIntent.PutExtra("userName", message.Data["userName"]);
@@ -163,9 +168,28 @@ namespace Melvovan.Droid.PushNotifications
 
         private void HandleWorkItemsSyncdNotification()
         {
-            Intent syncWorkItemIntent = new Intent(BroadcastMessageTypes.WorkItemsSync.ToString());
+            Intent syncWorkItemIntent = new Intent(BroadcastMessageTypes.NotificationsStatusChanged.ToString());
             syncWorkItemIntent.SetPackage(PackageName);
             SendBroadcast(syncWorkItemIntent);
+        }
+
+        /// <summary>
+        /// A new work item is posted on the channel of its own type when the notifications system
+        /// made one for it, and on the task assigned channel otherwise.
+        /// </summary>
+        private WorkItemNotificationType ResolveNotificationType(WorkItemNotificationType workItemNotificationType)
+        {
+            switch (workItemNotificationType)
+            {
+                case WorkItemNotificationType.TaskAssigned:
+                case WorkItemNotificationType.TaskUpdated:
+                case WorkItemNotificationType.TaskEscalation:
+                case WorkItemNotificationType.TaskDue:
+                case WorkItemNotificationType.HighPriorityWorkItems:
+                case WorkItemNotificationType.OldWorkItem:
+                    return workItemNotificationType;
+            }
+            return WorkItemNotificationType.TaskAssigned;
         }
     }
 }
