@@ -233,6 +233,21 @@ namespace Android.Support.Design.Widget
         }
     }
 
+    /// <summary>
+    /// The top layout of a screen with an app bar and floating buttons; it only holds its
+    /// children, since nothing is laid out.
+    /// </summary>
+    public class CoordinatorLayout : ViewGroup
+    {
+        public CoordinatorLayout(Context context) : base(context)
+        {
+        }
+
+        public CoordinatorLayout(Context context, IAttributeSet attrs) : base(context, attrs)
+        {
+        }
+    }
+
     public class FloatingActionButton : ImageButton
     {
         public FloatingActionButton(Context context) : base(context)

@@ -176,6 +176,15 @@ namespace Android.Support.V4.View
             }
         }
 
+        /// <summary>
+        /// Device side: true when a child view is the current page (the adapter knows it as the
+        /// current page's object).
+        /// </summary>
+        public bool IsCurrentPage(Android.Views.View page)
+        {
+            return adapter != null && items.Any(i => i.Position == currentItem && adapter.IsViewFromObject(page, i.Object));
+        }
+
         private void FirstLayout()
         {
             if (firstLayout && adapter != null)

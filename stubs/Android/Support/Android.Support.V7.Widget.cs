@@ -136,7 +136,8 @@ namespace Android.Support.V7.Widget
 
         internal void ItemRangeChanged(int positionStart, int itemCount)
         {
-            for (int position = positionStart; position < positionStart + itemCount && position < holders.Count; position++)
+            // A position before the first item (e.g. -1 for "none") changes nothing, as on a device.
+            for (int position = System.Math.Max(positionStart, 0); position < positionStart + itemCount && position < holders.Count; position++)
             {
                 ViewHolder holder = holders[position];
                 int viewType = adapter.GetItemViewType(position);

@@ -1,7 +1,7 @@
 // Stand-in for the adapter side of Android.Widget (Android host): adapters, the adapter views
-// that hold them (list, spinner) with their item events, and the list popup. Item views are not
-// created here; the host raises item clicks and selections through PerformItemClick and
-// SetSelection.
+// that hold them (list, spinner) with their item events, and the list popup. Item views are
+// created from the adapter and kept as children; the host raises item clicks and selections
+// through PerformItemClick and SetSelection.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -196,6 +196,38 @@ namespace Android.Widget
         protected void OnAdapterChanged(IAdapter oldAdapter, IAdapter newAdapter)
         {
             SelectedItemPosition = InvalidPosition;
+            if (oldAdapter is BaseAdapter)
+            {
+                ((BaseAdapter)oldAdapter).DataSetChanged -= Adapter_DataSetChanged;
+            }
+            if (newAdapter is BaseAdapter)
+            {
+                ((BaseAdapter)newAdapter).DataSetChanged += Adapter_DataSetChanged;
+            }
+            RebuildItems();
+        }
+
+        private void Adapter_DataSetChanged(object sender, EventArgs e)
+        {
+            RebuildItems();
+        }
+
+        /// <summary>
+        /// Nothing is scrolled away, so every item has its view from the adapter, kept as the
+        /// view's children in adapter order, so items can be read and clicked.
+        /// </summary>
+        private void RebuildItems()
+        {
+            RemoveAllViews();
+            for (int position = 0; position < Count; position++)
+            {
+                View item = RawAdapter.GetView(position, null, this);
+                if (item != null)
+                {
+                    (item.Parent as ViewGroup)?.RemoveView(item);
+                    AddView(item);
+                }
+            }
         }
 
         public class ItemClickEventArgs : EventArgs
@@ -368,9 +400,16 @@ namespace Android.Widget
             }
         }
 
+        /// <summary>
+        /// Device side: the popups on the screen, oldest first.
+        /// </summary>
+        public static IList<ListPopupWindow> Showing { get; } = new List<ListPopupWindow>();
+
         public void Show()
         {
             IsShowing = true;
+            Showing.Remove(this);
+            Showing.Add(this);
         }
 
         public void Dismiss()
@@ -378,6 +417,7 @@ namespace Android.Widget
             if (IsShowing)
             {
                 IsShowing = false;
+                Showing.Remove(this);
                 SelectedItemPosition = AdapterView.InvalidPosition;
                 DismissEvent?.Invoke(this, EventArgs.Empty);
             }

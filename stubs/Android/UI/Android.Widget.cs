@@ -363,6 +363,22 @@ namespace Android.Widget
             Clickable = true;
         }
     }
+
+    /// <summary>
+    /// A progress indicator; nothing is drawn, so it only keeps its place in the layout.
+    /// </summary>
+    public class ProgressBar : View
+    {
+        public ProgressBar(Context context)
+            : base(context)
+        {
+        }
+
+        public ProgressBar(Context context, IAttributeSet attrs)
+            : base(context, attrs)
+        {
+        }
+    }
     #endregion
 
     #region "Layouts"
