@@ -353,6 +353,8 @@ namespace Melvovan.Server
                 o.UOMSymbolEN = o.UOMCode == "PER" ? "%" : "";
                 o.UOMSymbolAR = o.UOMSymbolEN;
                 o.MeasurementStyleCode = "QUANTITATIVE";
+                o.MeasurementStyleDescriptionEN = "Quantitative";
+                o.MeasurementStyleDescriptionAR = "كمي";
                 o.EffectiveDate = o.StartDate;
                 o.ObjectiveVersion = 1;
                 o.EmployeeID = employee.Profile.PersonID;
