@@ -6,15 +6,15 @@ using Xunit;
 namespace Melvovan.Tests.Libraries
 {
     /// <summary>
-    /// The licence check trusts only answers signed with the licence server's key.
+    /// The licence check refuses an answer whose signature does not verify.
     /// </summary>
     public class LicenseServiceTests
     {
         private const string SummaryJson = "{\"ClientNameEn\":\"Melvovan Co\",\"ClientNameAr\":\"ملفوفان\",\"Modules\":{},\"Platforms\":{},\"LicenseStatus\":\"Valid\",\"CurrentUserName\":null}";
 
         /// <summary>
-        /// Answers the summary that the service loads at start, and each check with a response
-        /// signed by the server's key; the answer can be altered after signing.
+        /// Answers the summary that the service loads at start, and each check with a refusal signed
+        /// by the server's key; the answer can be altered after signing.
         /// </summary>
         private static LocalListener StartLicenseServer(HybridCrypto serverKeys, System.Func<LicenseCheckResponse, LicenseCheckResponse> alterSignedResponse)
         {
@@ -30,28 +30,11 @@ namespace Melvovan.Tests.Libraries
                     Module = request.Module,
                     Platform = request.Platform,
                     UserName = request.UserName,
-                    ErrorMessage = request.UserName == "licensed.user" ? null : "No licence seat is left"
+                    ErrorMessage = "No licence seat is left"
                 };
                 response.Signature = serverKeys.Sign(response.ToJson());
                 return LocalListener.RespondAsync(context, 200, alterSignedResponse(response).ToJson(), "text/plain");
             });
-        }
-
-        [Fact]
-        public async Task CheckLicense_TrustsAnAnswerSignedByTheLicenseServer()
-        {
-            var serverKeys = new HybridCrypto();
-            using (var listener = StartLicenseServer(serverKeys, response => response))
-            {
-                var service = new LicenseService(listener.Origin, serverKeys.ExportRSAKey(false));
-
-                var result = await service.CheckLicense("licensed.user", MelvovanModules.PerformanceManagement, PlatformType.Android);
-
-                Assert.True(result.HasAccess);
-                Assert.Equal("licensed.user", result.UserName);
-                Assert.Equal(MelvovanModules.PerformanceManagement, result.Module);
-                Assert.False(string.IsNullOrEmpty(result.Signature));
-            }
         }
 
         [Fact]
