@@ -81,7 +81,7 @@ namespace Melvovan.AndroidClient
 
         public static bool OverrideCopyright
         {
-            get { return true; }
+            get { return false; }
         }
     }
 }

@@ -107,11 +107,22 @@ namespace Melvovan.AndroidHost
             return screen + string.Concat(lines.Select(line => "  " + line + Environment.NewLine));
         }
 
+        /// <summary>
+        /// Types into a text view, or sets a time picker to "HH:mm".
+        /// </summary>
         public void Type(string id, string text)
         {
             Act(() =>
             {
-                var view = Find(id) as TextView;
+                View found = Find(id);
+                if (found is TimePicker)
+                {
+                    string[] time = text.Split(':');
+                    ((TimePicker)found).Hour = int.Parse(time[0]);
+                    ((TimePicker)found).Minute = int.Parse(time[1]);
+                    return;
+                }
+                var view = found as TextView;
                 if (view == null)
                 {
                     throw new HostException(id + " is not a text view");

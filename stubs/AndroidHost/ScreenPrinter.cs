@@ -308,6 +308,10 @@ namespace Melvovan.AndroidHost
                 line.Append(" min=").Append(Number(chart.MinValue)).Append(" max=").Append(Number(chart.MaxValue)).Append(" values=")
                     .Append(string.Join(", ", chart.Values.Select(v => Number(v.Value))));
             }
+            else if (view is TimePicker)
+            {
+                line.Append(' ').Append(((TimePicker)view).Hour.ToString("00")).Append(':').Append(((TimePicker)view).Minute.ToString("00"));
+            }
             else if (view is Spinner)
             {
                 var spinner = (Spinner)view;

@@ -762,6 +762,8 @@ namespace Melvovan.Server
                     return string.Format("{0} is not a valid date.", field.NameEN);
                 else if (field.InputType == InputTypeConstants.NumericInput && !TryParseNumber(value, out number))
                     return string.Format("{0} is not a valid number.", field.NameEN);
+                else if (field.InputType == InputTypeConstants.TimeInput && !DateTime.TryParseExact(value, "HH:mm", CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
+                    return string.Format("{0} is not a valid time.", field.NameEN);
             }
 
             if (service.Kind == "LEAVE")

@@ -554,7 +554,7 @@ namespace Melvovan.AndroidClient.Activities
             TimePickerFragment timePickerFragement = new TimePickerFragment();
 
             Bundle args = new Bundle();
-            args.PutString("fieldName", MelvovanApp.IsArabicLocale ? fieldMetaData.FieldNameAR : fieldMetaData.FieldNameEN);
+            args.PutString("columnName", MelvovanApp.IsArabicLocale ? fieldMetaData.FieldNameAR : fieldMetaData.FieldNameEN);
             args.PutInt("hours", currFieldValue.Hour);
             args.PutInt("minutes", currFieldValue.Minute);
 

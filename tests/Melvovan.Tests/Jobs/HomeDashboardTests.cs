@@ -171,7 +171,7 @@ namespace Melvovan.Tests.Jobs
         }
 
         [Fact]
-        public void About_ShowsTheClientLogoAndTheManifestsVersion()
+        public void About_ShowsTheManifestsVersionTheClientAndTheCopyright()
         {
             using (var app = new AppFixture())
             {
@@ -182,9 +182,10 @@ namespace Melvovan.Tests.Jobs
 
                 XNamespace android = "http://schemas.android.com/apk/res/android";
                 string version = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Properties", "AndroidManifest.xml")).Root.Attribute(android + "versionName").Value;
-                Assert.Contains("uiCopyrightLogo ImageView image=http://localhost:5001/img/ClientLogo.png", screen);
-                Assert.Contains("uiClientName TextView \"" + app.State.Data.ClientAPIInfo.ClientNameEN + "\"", screen);
                 Assert.Contains("uiAppVersion TextView \"Version " + version + "\"", screen);
+                Assert.Contains("uiClientName TextView \"" + app.State.Data.ClientAPIInfo.ClientNameEN + "\"", screen);
+                Assert.Contains("uiCopyright TextView \"© " + DateTime.Now.Year + " Melvovan. All rights reserved.\"", screen);
+                Assert.Contains("uiCopyrightLogo ImageView image=@drawable/android_cs_logo", screen);
             }
         }
 

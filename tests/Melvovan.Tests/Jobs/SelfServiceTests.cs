@@ -214,7 +214,14 @@ namespace Melvovan.Tests.Jobs
                 app.Type("SelfServiceFormFieldInputValue#1", "Saudi Embassy");
                 app.Touch("SelfServiceFormFieldInputValue#2", "1", 1);
                 app.Wait();
-                Assert.Equal(new[] { "Fahad Omar Saleh Al-Dosari" }, Values(app.Screen(), "SelfServiceTargetEmployeeName"));
+                app.Touch("SelfServiceFormFieldInputValue#4", "end");
+                Assert.Equal(new[] { "Time to collect" }, Values(app.Screen(), "dialog_title_text"));
+                app.Type("layoutTimePicker_TimePicker", "09:30");
+                app.Dialog("positive");
+                app.Wait();
+                string screen = app.Screen();
+                Assert.Equal("09:30", Values(screen, "SelfServiceFormFieldInputValue")[4]);
+                Assert.Equal(new[] { "Fahad Omar Saleh Al-Dosari" }, Values(screen, "SelfServiceTargetEmployeeName"));
                 app.Click("SelfServiceSave");
                 app.Wait();
                 app.Dialog("positive");
@@ -226,6 +233,7 @@ namespace Melvovan.Tests.Jobs
                 Assert.Equal("1002", request.Requester.Number);
                 Assert.Equal("EMPLOYMENT", request.Values["LETTER_TYPE"]);
                 Assert.Equal("Saudi Embassy", request.Values["ADDRESSED_TO"]);
+                Assert.Equal("09:30", request.Values["COLLECT_AT"]);
             }
         }
 
