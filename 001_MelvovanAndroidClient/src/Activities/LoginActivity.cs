@@ -201,7 +201,11 @@ namespace Melvovan.AndroidClient.Activities
                     // Colours take effect only after the activity is rebuilt; the first successful
                     // ping always triggers this because there is nothing to compare against.
                     if (needToRefreshColors)
+                    {
+                        Busy = false;
                         Recreate();
+                        return;
+                    }
 
                     if (CachedDataObjects.ClientAPIInfo.RequiresCustomHijriDatesMapping)
                     {
@@ -452,7 +456,14 @@ namespace Melvovan.AndroidClient.Activities
         {
             // Runs only after the logout callback. The token is revoked before the user is cleared
             // because the token is read from that user.
-            await identityService.RevokeAccessToken(CachedDataObjects.User.Token.AccessToken);
+            try
+            {
+                await identityService.RevokeAccessToken(CachedDataObjects.User.Token.AccessToken);
+            }
+            catch (Exception ex)
+            {
+                MelvovanApp.HandleException(ex, this, AlertDisplayMode.Dialog, GetString(Resource.String.err_unknown_general_label), false);
+            }
             CachedDataObjects.User = null;
             // Cookies are removed so the next sign-in page does not silently reuse the old
             // session.
@@ -468,6 +479,7 @@ namespace Melvovan.AndroidClient.Activities
             uiSignInButton.Visibility = ViewStates.Gone;
             uiFingerprintAuthentication.Visibility = ViewStates.Visible;
             // Success opens the next screen through FingerprintManager_AuthenticationSucceeded.
+            fingerprintAuthenticationStarted = true;
             fingerprintManager.StartAuthentication();
         }
 
@@ -593,8 +605,7 @@ namespace Melvovan.AndroidClient.Activities
                 {
                     view.StopLoading();
                     loginActivity.Busy = false;
-                    // Not awaited, and unlike the login path, errors from revoking the token are
-                    // not caught here.
+                    // Not awaited; OnAuthServiceLogoutCompleted handles its own errors.
                     loginActivity.OnAuthServiceLogoutCompleted(url);
                     return;
                 }
