@@ -321,7 +321,7 @@ namespace Melvovan.AndroidClient.Activities
                 // Runs after the Show methods. The card is hidden when there are no fields, no
                 // table rows and no attachments, even though ShowRequestDetailsFields made it
                 // visible whenever Fields was not null.
-                if (notificationInfo.Fields.Count == 0 && notificationInfo.DetailsTable.Count == 0 && notificationInfo.Attachments.Count == 0)
+                if ((notificationInfo.Fields?.Count ?? 0) == 0 && (notificationInfo.DetailsTable?.Count ?? 0) == 0 && (notificationInfo.Attachments?.Count ?? 0) == 0)
                     uiNotificationRequestDetailsCard.Visibility = ViewStates.Gone;
             }
         }
