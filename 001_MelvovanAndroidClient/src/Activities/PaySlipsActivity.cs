@@ -170,10 +170,11 @@ namespace Melvovan.AndroidClient.Activities
             if (employeePaySlips == null)
             {
                 uiEmployeePaySlipsItemsList.SetAdapter(null);
+                employeePaySlipsItemsAdaptor = null;
             }
             else
             {
-                // The adaptor is created once and reused; later loads swap its data source and
+                // The adaptor is reused while it stays attached; later loads swap its data source and
                 // notify, so the event handlers are not attached twice.
                 if (employeePaySlipsItemsAdaptor == null)
                 {
@@ -242,7 +243,7 @@ namespace Melvovan.AndroidClient.Activities
         // ----------------------
         private void employeePaySlipsItemsAdaptor_ItemClick(object sender, RecyclerViewHolder viewHolder)
         {
-            if (isLoading == true)
+            if (isLoading == true || employeePaySlips == null)
                 return;
 
             // The position indexes employeePaySlips, which matches the adaptor's rows because both

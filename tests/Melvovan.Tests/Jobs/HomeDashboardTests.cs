@@ -73,7 +73,7 @@ namespace Melvovan.Tests.Jobs
         }
 
         [Fact]
-        public void PaySlips_ListNewestFirst_AndAnItemShowsThatSlipsDetails()
+        public void PaySlips_ListNewestFirst_AndAnItemShowsThatSlipsDetails_UnlessTheRefreshFailed()
         {
             using (var app = new AppFixture())
             {
@@ -99,6 +99,16 @@ namespace Melvovan.Tests.Jobs
                 {
                     Assert.Contains("payslip_dashboard_detail_element TextView \"" + detail.ElementNameEN + "\"", screen);
                 }
+
+                // After a refresh that fails, a tap on a row still shown opens nothing.
+                app.Back();
+                app.StopServer();
+                app.Pull("uiEmployeePaySlipsSwipeRefresh");
+                app.Wait();
+                app.Dialog("positive");
+                app.Click("uiEmployeePaySlipsItemsList", 0);
+                app.Wait();
+                Assert.StartsWith("== PaySlipsActivity ==", app.Screen().Trim());
             }
         }
 
