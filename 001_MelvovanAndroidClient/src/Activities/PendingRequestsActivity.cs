@@ -179,6 +179,9 @@ namespace Melvovan.AndroidClient.Activities
             {
                 employeePendingRequestsAdaptor.ItemsDataSource = employeePendingRequests;
                 employeePendingRequestsAdaptor.NotifyDataSetChanged();
+
+                if (uiEmployeePendingRequestsList.GetAdapter() == null)
+                    uiEmployeePendingRequestsList.SetAdapter(employeePendingRequestsAdaptor);
             }
         }
 
@@ -222,9 +225,9 @@ namespace Melvovan.AndroidClient.Activities
 
         private void employeePendingRequestsAdaptor_ItemClick(object sender, RecyclerViewHolder viewHolder)
         {
-            // Ignore taps during a load; the indexed list may be null or differ from the rows the
-            // adapter still shows.
-            if (isLoading)
+            // Ignore taps during a load or after a failed one; the indexed list may be null or
+            // differ from the rows the adapter still shows.
+            if (isLoading || this.employeePendingRequests == null)
                 return;
 
             // AdapterPosition indexes this field, so it must stay the same list the adapter was
