@@ -291,9 +291,9 @@ namespace Melvovan.AndroidClient.Activities
 		{ 
 			// A count of zero gives an empty string, so no number appears in the badge.
 			string subordCnt = employeeSubordinates.SubordinatesCount > 0 ? employeeSubordinates.SubordinatesCount.ToString() : "";
-			// The badge goes on the custom view of the tab at position 1, which was built by
-			// CreateCustomTabStrips.
-			Utils.SetCountBadge((ViewGroup) uiProfileTabLayout.GetTabAt(1).CustomView, subordCnt, (int) Graphics.SpecialAccentTextColor, (int)Graphics.SpecialAccentColor, tabCountBadgelayoutParams);
+			// The badge goes on the custom view of the last tab, the subordinates tab, which was
+			// built by CreateCustomTabStrips.
+			Utils.SetCountBadge((ViewGroup) uiProfileTabLayout.GetTabAt(uiProfileTabLayout.TabCount - 1).CustomView, subordCnt, (int) Graphics.SpecialAccentTextColor, (int)Graphics.SpecialAccentColor, tabCountBadgelayoutParams);
 		}
 		#endregion
     }
