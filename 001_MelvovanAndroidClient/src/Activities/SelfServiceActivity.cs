@@ -176,11 +176,11 @@ namespace Melvovan.AndroidClient.Activities
         }
         private async Task SyncSelfSelfServiceRequest()
         {
-            // A request with no ID yet has never been synced. Only the first sync takes the
+            // A request with no sync result yet has never been synced. Only the first sync takes the
             // original snapshot, shows the instruction message, builds the attachments list and
             // scrolls to the top. Later syncs, triggered by fields that affect others, only
             // refresh the fields.
-            bool firstSync = String.IsNullOrWhiteSpace(selfServiceRequest.SelfServiceRequestID);
+            bool firstSync = selfServiceRequestSync == null;
             uiSelfServiceSave.Visibility = ViewStates.Invisible;
             ProgressDialog progress = MelvovanApp.ShowProgressDialog(this, GetString(Resource.String.profileActivity_loadingDataMessage));
 
@@ -1141,14 +1141,13 @@ namespace Melvovan.AndroidClient.Activities
         private void HandleAddAttachmentVisibility()
         {
             int attachmentsCount = currentRequestAttachmentsList.Count;
-            // A MaximumAttachments of 0 hides the add button entirely, so in that case attachments
-            // can only come from the server.
+            // A MaximumAttachments of 0 means no upper limit, as in ValidateAttachments.
             uiAddAttachment.Visibility =
                 (
                 selfServiceRequestSync.ServiceDetails.AttachmentsEnabled &&
                 !formIsReadOnly &&
-                attachmentsCount < selfServiceRequestSync.ServiceDetails.MaximumAttachments &&
-                selfServiceRequestSync.ServiceDetails.MaximumAttachments > 0
+                (selfServiceRequestSync.ServiceDetails.MaximumAttachments == 0 ||
+                attachmentsCount < selfServiceRequestSync.ServiceDetails.MaximumAttachments)
                 ) ? ViewStates.Visible : ViewStates.Gone;
         }
         private bool ValidateAttachments()

@@ -55,6 +55,8 @@ namespace Melvovan.Tests.Jobs
                 EmployeeRecord noura = app.State.FindEmployee("1002");
                 string file = Path.Combine(app.DataFolder, "ticket.txt");
                 File.WriteAllText(file, "Riyadh - Jeddah");
+                // A maximum of 0 sets no upper limit on the attachments.
+                app.State.Data.SelfServices.Single(s => s.Service.ServiceID == "XXX_LEAVE_REQUEST").Service.MaximumAttachments = 0;
                 OpenService(app, "sara", "Sara@123", 0);
                 app.Menu("uiTransactionsMenuAdd");
                 app.Wait();
@@ -97,6 +99,7 @@ namespace Melvovan.Tests.Jobs
                 Assert.Equal(new[] { "Sick leave", picked.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), "2", picked.AddDays(1).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), "30", "Flu" },
                     Values(screen, "SelfServiceFormFieldInputValue"));
                 Assert.Equal(new[] { "Ticket" }, Values(screen, "attachmentTitle"));
+                Assert.Matches("(?m)^\\s*AddAttachment ", screen);
 
                 app.Click("SelfServiceSave");
                 app.Wait();
