@@ -189,14 +189,16 @@ namespace Melvovan.AndroidClient.Activities
 
 		private async Task LoadSelfServiceList()
 		{
+			// When acting for a colleague, that colleague's employee number is used. Otherwise the
+			// cached user's number is used, which is null if no user is cached.
+			var loadedSelfServices = await MelvovanApp.SelfServiceManagementService.GetEmployeeAvailableSelfServices(targetEmployeeInfo != null ? targetEmployeeInfo.TargetEmployeeNumber : CachedDataObjects.User?.EmployeeNumber, "", "", MelvovanApp.CurrentLanguage);
+
 			selfServices = null;
 			filteredSelfServices = null;
 
 			filteredSelfServices = new List<EmployeeSelfService>();
 
-			// When acting for a colleague, that colleague's employee number is used. Otherwise the
-			// cached user's number is used, which is null if no user is cached.
-			selfServices = await MelvovanApp.SelfServiceManagementService.GetEmployeeAvailableSelfServices(targetEmployeeInfo != null ? targetEmployeeInfo.TargetEmployeeNumber : CachedDataObjects.User?.EmployeeNumber, "", "", MelvovanApp.CurrentLanguage);
+			selfServices = loadedSelfServices;
 		}
 
 		private void ShowSelfServiceList()
@@ -204,6 +206,7 @@ namespace Melvovan.AndroidClient.Activities
 			if (selfServices == null)
 			{
 				uiSelfServicesList.SetAdapter(null);
+				selfServicesAdaptor = null;
 			}
 			else
 			{
@@ -255,12 +258,15 @@ namespace Melvovan.AndroidClient.Activities
 			}
 			finally
 			{
-				// Runs even when filtering throws, so the adaptor always receives the current list
-				// and the toolbar title always follows currentParentName. The filter methods
+				// Runs even when filtering throws, so the adaptor, when it exists, always receives
+				// the current list and the toolbar title always follows currentParentName. The filter methods
 				// return new lists, so the adaptor must be pointed at the result here rather than
 				// relying on the list it was built with.
-				selfServicesAdaptor.ItemsDataSource = filteredSelfServices;
-				selfServicesAdaptor.NotifyDataSetChanged();
+				if (selfServicesAdaptor != null)
+				{
+					selfServicesAdaptor.ItemsDataSource = filteredSelfServices;
+					selfServicesAdaptor.NotifyDataSetChanged();
+				}
 
 				uiFilterText.Enabled = true;
 
@@ -393,7 +399,7 @@ namespace Melvovan.AndroidClient.Activities
 			{
 				// Search from the keyboard resets the adaptor before filtering. The icon path does
 				// not.
-				selfServicesAdaptor.ResetAdaptor();
+				selfServicesAdaptor?.ResetAdaptor();
 
 				ShowSelfServices(SelfServicesFilterType.ShowMatchingServices, uiFilterText.Text.Trim());
 
@@ -452,7 +458,7 @@ namespace Melvovan.AndroidClient.Activities
 				showTransactionsForm.PutExtra("serviceInfo", CommonOperations.SerializeObjectJson(selfService));
 				showTransactionsForm.PutExtra("targetEmployeeInfo", CommonOperations.SerializeObjectJson(targetEmployeeInfo));
 
-				StartActivity(showTransactionsForm);
+				StartActivityForResult(showTransactionsForm, 0);
 			}
 			else
 			{
