@@ -320,9 +320,11 @@ namespace Melvovan.AndroidClient.Activities
             uiEmployeeTransactionActions.SetColumnCollapsed(0, true);
 
             uiTransactionActionUpdate.Visibility = serviceInfo.CanUpdate ? ViewStates.Visible : ViewStates.Gone;
+            uiTransactionActionUpdate.Click -= UiTransactionActionUpdate_Click;
             uiTransactionActionUpdate.Click += UiTransactionActionUpdate_Click;
 
             uiTransactionActionDelete.Visibility = serviceInfo.CanDelete ? ViewStates.Visible : ViewStates.Gone;
+            uiTransactionActionDelete.Click -= UiTransactionActionDelete_Click;
             uiTransactionActionDelete.Click += UiTransactionActionDelete_Click;
 
             // The button is hidden only when neither update nor delete is allowed, because the
@@ -372,7 +374,7 @@ namespace Melvovan.AndroidClient.Activities
                 // The progress dialog is dismissed on both the success and the failure path, so it
                 // never stays on screen.
                 progress.Dismiss();
-                StartActivity(intent);
+                StartActivityForResult(intent, 0);
             }
             catch (Exception ex)
             {

@@ -184,7 +184,6 @@ namespace Melvovan.Tests.Jobs
                 {
                     app.State.Act(app.State.FindEmployee(approver), new WorkItemActionRequest() { NotificationID = request.OpenNotificationID, Action = "APPROVE", NewResponderUserID = -1, Comments = "" });
                 }
-                app.Back();
                 app.Pull("uiEmployeeTransactionsSwipeRefresh");
                 app.Wait();
                 string screen = app.Screen();
