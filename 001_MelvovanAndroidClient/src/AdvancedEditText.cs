@@ -88,9 +88,8 @@ namespace Melvovan.AndroidClient
         {
             get
             {
-                // When popupList is set but the data source is null, this throws. When no entry's
-                // description matches Text exactly, the result is -1.
-                if (popupList != null || (popupListDataSource != null && popupListDataSource.Count > 0 && Text != null))
+                // When no entry's description matches Text exactly, the result is -1.
+                if ((popupList != null || Text != null) && popupListDataSource != null && popupListDataSource.Count > 0)
                 {
                     return popupListDataSource.FindIndex(item => (item.ListDescription == this.Text));
                 }
@@ -225,12 +224,12 @@ namespace Melvovan.AndroidClient
                     switch (i)
                     {
                         case (int)IconPositionConstants.Start:
-                            int minX1 = (this.LayoutDirection == LayoutDirection.Rtl) ? this.Right - this.Left - dr.Bounds.Width() : this.Left, maxX1 = (this.LayoutDirection == LayoutDirection.Rtl) ? this.Right - this.Left : this.Left + dr.Bounds.Width();
+                            int minX1 = (this.LayoutDirection == LayoutDirection.Rtl) ? this.Right - this.Left - dr.Bounds.Width() : 0, maxX1 = (this.LayoutDirection == LayoutDirection.Rtl) ? this.Right - this.Left : dr.Bounds.Width();
                             if (_x >= minX1 && _x <= maxX1 && _y >= 0 && _y <= this.Height)
                                 return IconPositionConstants.Start;
                             break;
                         case (int)IconPositionConstants.End:
-                            int minX2 = (this.LayoutDirection == LayoutDirection.Rtl) ? this.Left : this.Right - this.Left - dr.Bounds.Width(), maxX2 = (this.LayoutDirection == LayoutDirection.Rtl) ? this.Left + dr.Bounds.Width() : this.Right - this.Left;
+                            int minX2 = (this.LayoutDirection == LayoutDirection.Rtl) ? 0 : this.Right - this.Left - dr.Bounds.Width(), maxX2 = (this.LayoutDirection == LayoutDirection.Rtl) ? dr.Bounds.Width() : this.Right - this.Left;
                             if (_x >= minX2 && _x <= maxX2 && _y >= 0 && _y <= this.Height)
                                 return IconPositionConstants.End;
                             break;
