@@ -32,7 +32,7 @@ namespace Melvovan.AndroidClient.Fragments
         /// <summary>
         /// Each data field keeps its value between loads; a refresh only overwrites the fields
         /// whose dashboard is still available, so a card dropped on the server keeps its earlier
-        /// data and stays visible.
+        /// data but is hidden.
         /// </summary>
         List<EmployeeAccrualBalance> employeeAccrualBalances;
 
@@ -107,7 +107,7 @@ namespace Melvovan.AndroidClient.Fragments
 
         /// <summary>
         /// These hold the server's description of each available dashboard and supply the localized
-        /// card and screen titles. They are null when the dashboard is not offered, and the click
+        /// card and screen titles. They are null when the dashboard is not offered, and most click
         /// handlers read them without a null check.
         /// </summary>
         EmployeeDashboard employeeAccrualBalancesDashboardInfo;
@@ -405,7 +405,7 @@ namespace Melvovan.AndroidClient.Fragments
         {
             // This card depends on the list itself, not on a "last" item, so an empty list still
             // shows the card.
-            if (employeeAccrualBalances != null)
+            if (employeeAccrualBalances != null && employeeAccrualBalancesDashboardInfo != null)
             {
                 uiAccrualBalancesCardLayout.Visibility = ViewStates.Visible;
 
@@ -418,7 +418,7 @@ namespace Melvovan.AndroidClient.Fragments
                 uiAccrualBalancesCardLayout.Visibility = ViewStates.Gone;
             }
 
-            if (lastEmployeePaySlip != null)
+            if (lastEmployeePaySlip != null && employeePaySlipsDashboardInfo != null)
             {
                 uiPaySlipCardLayout.Visibility = ViewStates.Visible;
 
@@ -431,7 +431,7 @@ namespace Melvovan.AndroidClient.Fragments
                 uiPaySlipCardLayout.Visibility = ViewStates.Gone;
             }
 
-            if (lastEmployeeAbsenceHistory != null)
+            if (lastEmployeeAbsenceHistory != null && employeeAbsenceHistoryDashboardInfo != null)
             {
                 uiAbsenceHistoryCardLayout.Visibility = ViewStates.Visible;
 
@@ -442,7 +442,7 @@ namespace Melvovan.AndroidClient.Fragments
                 uiAbsenceHistoryCardLayout.Visibility = ViewStates.Gone;
             }
 
-            if (lastEmployeeAppraisalHistory != null)
+            if (lastEmployeeAppraisalHistory != null && employeeAppraisalHistoryDashboardInfo != null)
             {
                 uiAppraisalHistoryCardLayout.Visibility = ViewStates.Visible;
 
@@ -453,7 +453,7 @@ namespace Melvovan.AndroidClient.Fragments
                 uiAppraisalHistoryCardLayout.Visibility = ViewStates.Gone;
             }
 
-            if (lastEmployeeTrainingHistory != null)
+            if (lastEmployeeTrainingHistory != null && employeeTrainingHistoryDashboardInfo != null)
             {
                 uiTrainingHistoryCardLayout.Visibility = ViewStates.Visible;
 
@@ -464,7 +464,7 @@ namespace Melvovan.AndroidClient.Fragments
                 uiTrainingHistoryCardLayout.Visibility = ViewStates.Gone;
             }
 
-            if (lastEmployeeBasicSalaryHistory != null)
+            if (lastEmployeeBasicSalaryHistory != null && employeeBasicSalaryHistoryDashboardInfo != null)
             {
                 uiBasicSalaryHistoryCardLayout.Visibility = ViewStates.Visible;
 
@@ -552,6 +552,9 @@ namespace Melvovan.AndroidClient.Fragments
         /// </summary>
         private void UiAllPaySlips_Click(object sender, EventArgs e)
         {
+            if (employeePaySlipsDashboardInfo == null)
+                return;
+
             var paySlipsActivity = new Intent(Context, typeof(PaySlipsActivity));
             paySlipsActivity.PutExtra("dashboardTitle", MelvovanApp.IsArabicLocale ? employeePaySlipsDashboardInfo.DashboardDescriptionAR : employeePaySlipsDashboardInfo.DashboardDescriptionEN);
             paySlipsActivity.PutExtra("targetEmployeeInfo", CommonOperations.SerializeObjectJson(targetEmployeeInfo));

@@ -45,7 +45,7 @@ namespace Melvovan.Tests.Jobs
         }
 
         [Fact]
-        public void Dashboard_ShowsTheAvailableCardsWithTheirEntries_InTheUsersCalendar()
+        public void Dashboard_ShowsTheAvailableCardsWithTheirEntries_InTheUsersCalendar_AndARefreshHidesOnesNoLongerOffered()
         {
             using (var app = new AppFixture())
             {
@@ -69,6 +69,15 @@ namespace Melvovan.Tests.Jobs
                 // khalid is offered neither the absence nor the training dashboard
                 Assert.DoesNotContain("uiAbsenceHistoryCardLayout", screen);
                 Assert.DoesNotContain("uiTrainingHistoryCardLayout", screen);
+
+                // A dashboard that the server no longer offers is hidden on refresh, and the
+                // cards after it are still shown.
+                khalid.Dashboards.Remove("DASHBOARD_PAY_SLIPS");
+                app.Pull("uiEmployeeDashboardSwipeRefresh");
+                app.Wait();
+                screen = app.Screen();
+                Assert.DoesNotContain("uiPaySlipCardLayout", screen);
+                Assert.Contains("basic_salary_dashboard_salary TextView \"" + lastSalary.Amount.ToString("n0") + "\"", screen);
             }
         }
 
