@@ -168,6 +168,9 @@ namespace Melvovan.AndroidClient.Fragments
                 // Errors are reported and not rethrown. The finally block therefore always clears
                 // the flag and raises the event.
                 MelvovanApp.HandleException(exception, Context);
+
+                // Keep the rows in step with the list after a failed load
+                ShowEmployeeSubordinates();
             }
             finally
             {
@@ -218,15 +221,15 @@ namespace Melvovan.AndroidClient.Fragments
         }
 
         /// <summary>
-        /// A null list detaches the adapter, but subordinatesAdaptor is kept. The next successful
-        /// load then takes the update branch and sets the list on an adapter no longer attached to
-        /// the RecyclerView.
+        /// A null list detaches the adapter and drops subordinatesAdaptor, so the next successful
+        /// load creates and attaches a new one.
         /// </summary>
         private void ShowEmployeeSubordinates()
         {
             if (subordinates == null)
             {
                 uiSubordinatesList.SetAdapter(null);
+                subordinatesAdaptor = null;
                 return;
             }
 
