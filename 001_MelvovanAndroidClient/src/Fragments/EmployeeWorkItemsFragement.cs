@@ -298,6 +298,8 @@ namespace Melvovan.AndroidClient.Fragments
             else
             {
                 workItemsAdaptor.ItemsDataSource = workItems;
+                if (uiWorkItemsList.GetAdapter() != workItemsAdaptor)
+                    uiWorkItemsList.SetAdapter(workItemsAdaptor);
                 workItemsAdaptor.NotifyDataSetChanged();
             }
         }
@@ -802,7 +804,7 @@ namespace Melvovan.AndroidClient.Fragments
                     {
                         var wi = notificationInfo.DeserializeObjectJson<WorkItem>();
 
-                        if (workItems.FirstOrDefault((item) => { return item.NotificationID == wi.NotificationID; }) == null)
+                        if (workItems != null && workItems.FirstOrDefault((item) => { return item.NotificationID == wi.NotificationID; }) == null)
                         {
                             var newWorkItem = new WorkItemExtended()
                             {
