@@ -419,6 +419,8 @@ namespace Melvovan.AndroidClient.Fragments
             else
             {
                 objectivesAdaptor.ItemsDataSource = myObjectives;
+                if (uiMyObjectivesItemsList.GetAdapter() == null)
+                    uiMyObjectivesItemsList.SetAdapter(objectivesAdaptor);
                 objectivesAdaptor.NotifyDataSetChanged();
             }
         }
@@ -649,6 +651,8 @@ namespace Melvovan.AndroidClient.Fragments
 
                 uiMarkerContent.SetTextColor(Graphics.DefaultPrimaryColor);
                 uiMarkerContent.Background = background;
+
+                base.RefreshContent(e, highlight);
 			}
 
             public override MPPointF Offset
