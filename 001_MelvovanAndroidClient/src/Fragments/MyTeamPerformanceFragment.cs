@@ -301,10 +301,9 @@ namespace Melvovan.AndroidClient.Fragments
                 uiMyTeamAppraisalHistoryChart.AxisLeft.GridColor = Context.GetColor(Resource.Color.DefaultPrimaryLightColor);
                 uiMyTeamAppraisalHistoryChart.AxisLeft.TextColor = Context.GetColor(Resource.Color.DefaultLightTextColor);
                 uiMyTeamAppraisalHistoryChart.AxisLeft.TextSize = 10f;
-                // The left axis starts at the smallest count instead of zero, so the lowest bar
-                // can have no visible height. An empty AppraisalTeamHistory in any group makes the
-                // inner Min throw.
-                uiMyTeamAppraisalHistoryChart.AxisLeft.AxisMinimum = myTeamAppraisalHistory.AppraisalTeamDataset.Min(a => a.AppraisalTeamHistory.Min(ad => ad.OverallPerformanceLevelCount));
+                // The left axis starts at zero, so every bar's height matches its count. An empty
+                // AppraisalTeamHistory in any group makes the inner Max throw.
+                uiMyTeamAppraisalHistoryChart.AxisLeft.AxisMinimum = 0f;
                 uiMyTeamAppraisalHistoryChart.AxisLeft.AxisMaximum = myTeamAppraisalHistory.AppraisalTeamDataset.Max(a => a.AppraisalTeamHistory.Max(ad => ad.OverallPerformanceLevelCount));
                 uiMyTeamAppraisalHistoryChart.AxisLeft.ValueFormatter = yAxisFormatter;
                 uiMyTeamAppraisalHistoryChart.AxisLeft.Granularity = 1;
@@ -543,8 +542,8 @@ namespace Melvovan.AndroidClient.Fragments
         void ShowMyTeamObjectives() {
             if (myTeamObjectives == null || myTeamObjectives.Count == 0) {
                 // The adapter is detached, but objectivesAdaptor stays assigned. A later non-empty
-                // load goes through the else branch and updates that adapter's data without
-                // re-attaching it to the list.
+                // load goes through the else branch, updates that adapter's data and re-attaches
+                // it to the list.
                 uiMyTeamObjectivesItemsList.SetAdapter(null);
 
                 uiNoTeamObjectives.Visibility = ViewStates.Visible;
@@ -572,6 +571,10 @@ namespace Melvovan.AndroidClient.Fragments
                     // new list rather than mutated.
                     objectivesAdaptor.ItemsDataSource = myTeamObjectives;
                     objectivesAdaptor.NotifyDataSetChanged();
+
+                    if (uiMyTeamObjectivesItemsList.GetAdapter() == null) {
+                        uiMyTeamObjectivesItemsList.SetAdapter(objectivesAdaptor);
+                    }
                 }
             }
         }
