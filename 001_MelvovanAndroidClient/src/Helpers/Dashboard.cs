@@ -276,9 +276,8 @@ namespace Melvovan.AndroidClient.Helpers
                 textViewValue = tableRow.FindViewById<TextView>(Resource.Id.payslip_dashboard_detail_value);
 
                 // Each pay element is measured against the payslip's total earnings, so deductions
-                // are shown as a share of earnings too. This dereferences paySlip even when
-                // CreatePaySlipDashboard skipped its header because paySlip was null.
-                float percent = paySlip.TotalEarnings == 0 ? 0 : paySlipDetail.Value / paySlip.TotalEarnings;
+                // are shown as a share of earnings too. Without a payslip the share reads 0.
+                float percent = (paySlip == null || paySlip.TotalEarnings == 0) ? 0 : paySlipDetail.Value / paySlip.TotalEarnings;
                 fitChart.MinValue = 0F;
                 fitChart.MaxValue = 1F;
                 List<FitChartValue> values = new List<FitChartValue>(new FitChartValue[] {
