@@ -49,7 +49,7 @@ namespace Melvovan.AndroidClient.Helpers
         {
             keyguardManager = (Android.App.KeyguardManager)context.GetSystemService(Android.Content.Context.KeyguardService);
             fingerprintManager = (Android.Hardware.Fingerprints.FingerprintManager)context.GetSystemService(Android.Content.Context.FingerprintService);
-            if (!fingerprintManager.IsHardwareDetected)
+            if (fingerprintManager == null || !fingerprintManager.IsHardwareDetected)
                 return FingerprintSupportStatus.NotSupported;
             if (Android.Support.V4.Content.ContextCompat.CheckSelfPermission(context, Android.Manifest.Permission.UseFingerprint) != Android.Content.PM.Permission.Granted)
                 return FingerprintSupportStatus.NoPermission;
