@@ -16,6 +16,7 @@ namespace Melvovan.AndroidClient.Helpers
     {
         bool infinite;
         List<T> pagesDataSource;
+        Dictionary<View, T> pageItems = new Dictionary<View, T>();
 
         public GenericPagerAdaptor(List<T> dataSource, bool isInfinite)
         {
@@ -43,7 +44,7 @@ namespace Melvovan.AndroidClient.Helpers
 
         /// <summary>
         /// In infinite mode PositionNone makes the pager rebuild every page on
-        /// NotifyDataSetChanged. Otherwise the object is cast to T and looked up in the data list.
+        /// NotifyDataSetChanged. Otherwise the page view's data item is looked up in the data list.
         /// </summary>
         public override int GetItemPosition(Java.Lang.Object objectValue)
         {
@@ -51,8 +52,10 @@ namespace Melvovan.AndroidClient.Helpers
 
             if (infinite)
                 return PositionNone;
+            else if (pageItems.TryGetValue((View)dataValue, out T item) && pagesDataSource.IndexOf(item) >= 0)
+                return pagesDataSource.IndexOf(item);
             else
-                return pagesDataSource.IndexOf((T)dataValue);
+                return PositionNone;
         }
 
         public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
@@ -62,6 +65,7 @@ namespace Melvovan.AndroidClient.Helpers
             InstantiatingPage?.Invoke(this, instpageEventArgs);
 
             container.AddView(instpageEventArgs.ItemView);
+            pageItems[instpageEventArgs.ItemView] = instpageEventArgs.DataItem;
             return instpageEventArgs.ItemView;
         }
 
@@ -76,6 +80,7 @@ namespace Melvovan.AndroidClient.Helpers
         public override void DestroyItem(ViewGroup container, int position, Java.Lang.Object objectValue)
         {
             container.RemoveView((View)objectValue);
+            pageItems.Remove((View)objectValue);
         }
     }
 
