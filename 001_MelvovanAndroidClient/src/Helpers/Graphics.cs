@@ -1001,6 +1001,10 @@ namespace Melvovan.AndroidClient.Helpers
             {
                 var backgroundImageView = view.FindViewById<ImageView>(Resource.Id.content_background_ImageView);
                 var drawble = await LoadImageFromUrl(imageUrl, null);
+                if (drawble == null)
+                {
+                    return;
+                }
                 // The primary color sits under the image so transparent areas show the tenant
                 // color.
                 var layerDrawble = new LayerDrawable(new Drawable[] { new ColorDrawable(primaryColor), drawble });
