@@ -158,7 +158,7 @@ namespace Melvovan.AndroidClient.Helpers
         {
             this.currentPage = this.startingPageIndex;
             this.previousTotalItemCount = 0;
-            this.loading = false;
+            this.loading = true;
         }
 
         #endregion
