@@ -88,21 +88,20 @@ namespace Melvovan.AndroidClient.Helpers
 
             if (viewHolder != null && holder.ItemViewType == VIEW_TYPE_ITEM)
             {
-                // Indexes by AdapterPosition rather than the position argument.
-                this.BindingRecyclerViewHolder?.Invoke(this, this.ItemsDataSource[viewHolder.AdapterPosition], viewHolder);
+                this.BindingRecyclerViewHolder?.Invoke(this, this.ItemsDataSource[position], viewHolder);
             }
         }
 
         private void OnItemClick(RecyclerViewHolder viewHolder)
         {
             // Clicks on a row whose position now holds the placeholder are dropped.
-            if (GetItemViewType(viewHolder.AdapterPosition) == VIEW_TYPE_ITEM)
+            if (viewHolder.AdapterPosition != RecyclerView.NoPosition && GetItemViewType(viewHolder.AdapterPosition) == VIEW_TYPE_ITEM)
                 this.ItemClick?.Invoke(this, viewHolder);
         }
 
         private void OnItemLongClick(RecyclerViewHolder viewHolder)
         {
-            if (GetItemViewType(viewHolder.AdapterPosition) == VIEW_TYPE_ITEM)
+            if (viewHolder.AdapterPosition != RecyclerView.NoPosition && GetItemViewType(viewHolder.AdapterPosition) == VIEW_TYPE_ITEM)
                 this.ItemLongClick?.Invoke(this, viewHolder);
         }
         #endregion
