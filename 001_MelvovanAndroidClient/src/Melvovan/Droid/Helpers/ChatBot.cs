@@ -172,7 +172,8 @@ namespace Melvovan.Droid.Helpers
         public static void ClearConversationListeners()
         {
             LocalDelegate?.ClearConversationListenersList();
-            Bots.Conversation.Delegate = null;
+            if (Bots.InitializationStatus == InitializationStatus.Success)
+                Bots.Conversation.Delegate = null;
             LocalDelegate = null;
         }
 
