@@ -314,7 +314,7 @@ namespace Melvovan.AndroidClient
         /// <summary>
         /// Clears all cached images and unregisters push notifications before opening login in a
         /// fresh task. If either step throws, the progress dialog is closed and the error is
-        /// reported against the application context, and the user stays signed in on the current
+        /// reported against the given context, and the user stays signed in on the current
         /// screen.
         /// </summary>
         public static async Task DoLogout(Context context, bool requestChangeServiceUrl)
@@ -344,19 +344,19 @@ namespace Melvovan.AndroidClient
             catch (System.Exception ex)
             {
                 progress.Dismiss();
-                Melvovan.AndroidClient.MelvovanApp.HandleException(ex, Application.Context);
+                Melvovan.AndroidClient.MelvovanApp.HandleException(ex, context);
             }
         }
         #endregion
 
         #region "UnHandled Exception"
         /// <summary>
-        /// Every unhandled managed exception is shown as a dialog with the full exception text and
+        /// Every unhandled managed exception is shown as a toast with the full exception text and
         /// marked handled, so the process keeps running.
         /// </summary>
         void AndroidEnvironment_UnhandledExceptionRaiser(object sender, global::Android.Runtime.RaiseThrowableEventArgs e)
         {
-            MelvovanApp.HandleException(e.Exception, Application.Context, AlertDisplayMode.Dialog, e.Exception.ToString(), true);
+            MelvovanApp.HandleException(e.Exception, Application.Context, AlertDisplayMode.Toast, e.Exception.ToString(), true);
             e.Handled = true;
         }
         #endregion
