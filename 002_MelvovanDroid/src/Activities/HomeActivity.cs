@@ -886,7 +886,7 @@ namespace Melvovan.Droid.Activities
         /// </summary>
         public void OnMessagesReceived(string message)
         {
-            speechControl.ConvertTextToSpeech(message);
+            speechControl?.ConvertTextToSpeech(message);
         }
         
         protected override void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data)
