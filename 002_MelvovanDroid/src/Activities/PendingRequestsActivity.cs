@@ -132,14 +132,15 @@ namespace Melvovan.Droid.Activities
 
 			if (employeePendingRequests == null)
 			{
-				// With no data the adapter is removed, but the field keeps the old adapter, so a
-				// later successful load goes through the else branch and reattaches nothing.
+				// With no data the adapter is removed and the field is cleared, so a later
+				// successful load builds and attaches a new adapter.
 				uiEmployeePendingRequestsList.SetAdapter(null);
+				employeePendingRequestsAdaptor = null;
 				return;
 			}
 
-			// The adapter and its handlers are created only once. Later loads only swap the data
-			// source, so the handlers are never attached twice.
+			// The adapter and its handlers are created only when no adapter exists. Later loads only
+			// swap the data source, so the handlers are never attached twice to one adapter.
 			if (employeePendingRequestsAdaptor == null)
 			{
 				// A layout manager is set only if none exists yet, so one that is already in place
@@ -202,7 +203,7 @@ namespace Melvovan.Droid.Activities
 		{
 			// A tap during a refresh is ignored, because LoadEmployeePendingRequests sets the list
 			// to null before the new one arrives and the index lookup below would then fail.
-			if (isLoading)
+			if (isLoading || employeePendingRequests == null)
 			{
 				return;
 			}
