@@ -292,7 +292,7 @@ namespace Melvovan.Droid.Activities
             // Tab index 1 is the subordinates tab only when the personal details tab was added in
             // front of it. The layout params built in SetTabs give the badge bottom gravity and a
             // 10 start margin.
-            Utils.SetCountBadge((ViewGroup)uiProfileTabLayout.GetTabAt(1).CustomView, calendarBadgeString, tabCountBadgelayoutParams);
+            Utils.SetCountBadge((ViewGroup)uiProfileTabLayout.GetTabAt(uiProfileTabLayout.TabCount - 1).CustomView, calendarBadgeString, tabCountBadgelayoutParams);
         }
     }
 }
