@@ -313,13 +313,20 @@ namespace Melvovan.Droid.Activities
                         columnsSynchronizationEnabled = false;
 
                         // Do for create mode only 
-                        if (actionType == ACTION_TYPE_CREATE)
+                        try
                         {
-                            await EvaluateDefaultValues(orderedSelfServicePageColumns);
-                        }
+                            if (actionType == ACTION_TYPE_CREATE)
+                            {
+                                await EvaluateDefaultValues(orderedSelfServicePageColumns);
+                            }
 
-                        // Evaluate the flex value sets
-                        await EvaluateFlexValueSets(orderedSelfServicePageColumns);
+                            // Evaluate the flex value sets
+                            await EvaluateFlexValueSets(orderedSelfServicePageColumns);
+                        }
+                        catch (Exception ex)
+                        {
+                            MelvovanApp.HandleException(ex, this);
+                        }
 
                         // Bind previous request fields
                         BindPreviousRequestFields(orderedSelfServicePageColumns);
@@ -391,10 +398,16 @@ namespace Melvovan.Droid.Activities
 
                     // Process context fields default columns values and flex value sets
                     columnsSynchronizationEnabled = false;
-                    await EvaluateDefaultValues(orderedContextFieldPageColumns);
-                    await EvaluateFlexValueSets(orderedContextFieldPageColumns);
-                    BindPreviousRequestFields(orderedContextFieldPageColumns);
-                    columnsSynchronizationEnabled = true;
+                    try
+                    {
+                        await EvaluateDefaultValues(orderedContextFieldPageColumns);
+                        await EvaluateFlexValueSets(orderedContextFieldPageColumns);
+                        BindPreviousRequestFields(orderedContextFieldPageColumns);
+                    }
+                    finally
+                    {
+                        columnsSynchronizationEnabled = true;
+                    }
                 }
             }
             catch (Exception ex)
@@ -1953,8 +1966,8 @@ namespace Melvovan.Droid.Activities
             attachmentsCount = currentRequestAttachmentsList.Where((t) => t.STATUS != "D").ToList().Count;
 
             // Adding is allowed only below the maximum count of non-deleted attachments. A maximum
-            // of 0 hides the add button completely.
-            uiAddAttachment.Visibility = serviceInfo.SELF_SERVICE_ATTACH_AVAILABLE && !formIsReadOnly && (attachmentsCount < serviceInfo.SELF_SERVICE_ATTACH_MAX) && (serviceInfo.SELF_SERVICE_ATTACH_MAX > 0) ? ViewStates.Visible : ViewStates.Gone;
+            // of 0 means there is no upper limit.
+            uiAddAttachment.Visibility = serviceInfo.SELF_SERVICE_ATTACH_AVAILABLE && !formIsReadOnly && ((serviceInfo.SELF_SERVICE_ATTACH_MAX == 0) || (attachmentsCount < serviceInfo.SELF_SERVICE_ATTACH_MAX)) ? ViewStates.Visible : ViewStates.Gone;
         }
 
         private bool IsPreviousRequestAttachmentsChanged()
