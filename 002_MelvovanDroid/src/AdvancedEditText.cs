@@ -77,7 +77,7 @@ namespace Melvovan.Droid
         {
             get
             {
-                if (popupList != null || (popupListDataSource != null && popupListDataSource.Count > 0 && Text != null))
+                if ((popupList != null || Text != null) && popupListDataSource != null && popupListDataSource.Count > 0)
                 {
                     // Matches by description, so with duplicate descriptions the first one wins.
                     // No match gives -1.
@@ -190,6 +190,8 @@ namespace Melvovan.Droid
                 // With no custom icon set, the stock drop-down arrow is used.
                 TextViewIcons[(int)popupListIconLocation] = popupListIcon ?? Context.GetDrawable(Resource.Drawable.ic_arrow_drop_down_black_24dp);
             }
+
+            this.SetCompoundDrawablesRelativeWithIntrinsicBounds(TextViewIcons[0], TextViewIcons[1], TextViewIcons[2], TextViewIcons[3]);
         }
 
         private void OnValueChanged(string newValue, string oldValue)
@@ -222,8 +224,8 @@ namespace Melvovan.Droid
                         case 0:
 
                             //Hit test.
-                            var LeftMinHit = (this.LayoutDirection == LayoutDirection.Rtl) ? (Right - Left) - Icon.Bounds.Width() : Left;
-                            var LeftMaxHit = (this.LayoutDirection == LayoutDirection.Rtl) ? (Right - Left) : (Left + Icon.Bounds.Width());
+                            var LeftMinHit = (this.LayoutDirection == LayoutDirection.Rtl) ? (Right - Left) - Icon.Bounds.Width() : 0;
+                            var LeftMaxHit = (this.LayoutDirection == LayoutDirection.Rtl) ? (Right - Left) : Icon.Bounds.Width();
 
                             if (dx >= LeftMinHit && dx <= LeftMaxHit && dy >= 0 && dy <= Height)
                             {
@@ -236,8 +238,8 @@ namespace Melvovan.Droid
                         case 2:
 
                             //Hit test.
-                            var RightMinHit = (this.LayoutDirection == LayoutDirection.Rtl) ? Left : (Right - Left) - Icon.Bounds.Width();
-                            var RightMaxHit = (this.LayoutDirection == LayoutDirection.Rtl) ? Left + Icon.Bounds.Width() : (Right - Left);
+                            var RightMinHit = (this.LayoutDirection == LayoutDirection.Rtl) ? 0 : (Right - Left) - Icon.Bounds.Width();
+                            var RightMaxHit = (this.LayoutDirection == LayoutDirection.Rtl) ? Icon.Bounds.Width() : (Right - Left);
 
                             if (dx >= RightMinHit && dx <= RightMaxHit && dy >= 0 && dy <= Height)
                             {
