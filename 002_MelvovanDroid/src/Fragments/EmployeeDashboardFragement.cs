@@ -429,7 +429,7 @@ namespace Melvovan.Droid.Fragments
                 uiAppraisalHistoryCardLayout.Visibility = ViewStates.Visible;
 
                 Dashboard.CreateAppraisalHistoryDashboard(lastEmployeeAppraisalHistory, uiAppraisalHistoryCardLayout,
-                                                        MelvovanApp.IsArabicLocale ? employeeAppraisalHistoryDashboardInfo.DASHBOARD_DESC_AR : employeeAppraisalHistoryDashboardInfo.DASHBOARD_DESC_EN);
+                                                        MelvovanApp.IsArabicLocale ? employeeAppraisalHistoryDashboardInfo?.DASHBOARD_DESC_AR : employeeAppraisalHistoryDashboardInfo?.DASHBOARD_DESC_EN);
             }
             else
             {
