@@ -221,8 +221,8 @@ namespace Melvovan.Droid.Fragments
             uiFIRST_HIRE_DATE.Text = useHijriCalendar ? employeeDetails.FIRST_HIRE_DATE_H : Common.GetDateString(employeeDetails.FIRST_HIRE_DATE_G, dateFormat, false);
             uiCURRENT_HIRE_DATE.Text = useHijriCalendar ? employeeDetails.CURRENT_HIRE_DATE_H : Common.GetDateString(employeeDetails.CURRENT_HIRE_DATE_G, dateFormat, false);
             // The branch name is appended after " - " only when it is not blank.
-            uiIBAN.Text = (MelvovanApp.IsArabicLocale ? employeeDetails.BANK_NAME_AR : employeeDetails.BANK_NAME_EN) + (!string.IsNullOrWhiteSpace(employeeDetails.BANK_BRANCH_NAME) ? " - " + employeeDetails.BANK_BRANCH_NAME : "");
-            uiBANK_NAME.Text = employeeDetails.IBAN;
+            uiBANK_NAME.Text = (MelvovanApp.IsArabicLocale ? employeeDetails.BANK_NAME_AR : employeeDetails.BANK_NAME_EN) + (!string.IsNullOrWhiteSpace(employeeDetails.BANK_BRANCH_NAME) ? " - " + employeeDetails.BANK_BRANCH_NAME : "");
+            uiIBAN.Text = employeeDetails.IBAN;
         }
 
         /// <summary>
