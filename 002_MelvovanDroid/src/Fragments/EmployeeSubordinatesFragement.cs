@@ -156,6 +156,11 @@ namespace Melvovan.Droid.Fragments
             }
             catch (Exception ex)
             {
+                if (this.subordinates == null)
+                {
+                    uiSubordinatesList.SetAdapter(null);
+                }
+
                 MelvovanApp.HandleException(ex, this.Context, AlertDisplayMode.Dialog);
             }
             finally
@@ -186,6 +191,8 @@ namespace Melvovan.Droid.Fragments
             uiEmployeeSubordinatesSwipeRefresh = this.View.FindViewById<SwipeRefreshLayout>(Resource.Id.uiEmployeeSubordinatesSwipeRefresh);
 
             uiSubordinatesList = this.View.FindViewById<RecyclerView>(Resource.Id.uiSubordinatesList);
+
+            this.subordinatesAdaptor = null;
 
             uiEmployeeSubordinatesSwipeRefresh.Refresh += UiEmployeeSubordinatesSwipeRefresh_Refresh;
 
@@ -218,7 +225,7 @@ namespace Melvovan.Droid.Fragments
         void ShowEmployeeSubordinates()
         {
             // With no list, the adapter is detached and the list view goes empty. The current
-            // adapter field is kept, so a later successful load only swaps its data.
+            // adapter field is kept, so a later successful load swaps its data and reattaches it.
             if (subordinates == null)
             {
                 uiSubordinatesList.SetAdapter(null);
@@ -255,6 +262,11 @@ namespace Melvovan.Droid.Fragments
                 subordinatesAdaptor.ItemsDataSource = subordinates;
 
                 subordinatesAdaptor.NotifyDataSetChanged();
+
+                if (uiSubordinatesList.GetAdapter() != subordinatesAdaptor)
+                {
+                    uiSubordinatesList.SetAdapter(subordinatesAdaptor);
+                }
             }
         }
 
