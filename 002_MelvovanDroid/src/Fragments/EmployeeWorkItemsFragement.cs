@@ -686,7 +686,7 @@ namespace Melvovan.Droid.Fragments
                     if (e.Action == BroadcastMessageTypes.WorkItemAdded.ToString())
                     {
                         string notificationInfo = e.GetStringExtra("notificationInfo");
-                        if (!string.IsNullOrWhiteSpace(notificationInfo))
+                        if (!string.IsNullOrWhiteSpace(notificationInfo) && workItems != null && workItemsAdaptor != null)
                         {
                             // Check if this notification already exists
                             WorkItem wi = Common.DeserializeObjectJson<WorkItem>(notificationInfo);
