@@ -233,13 +233,13 @@ namespace Melvovan.Droid.Helpers
 
         /// <summary>
         /// The delegate is created on first use; if init has not succeeded it stays null and the
-        /// next line throws.
+        /// listener is not added.
         /// </summary>
         public static void AddConversationListener(IConversationListener listener) {
             if (LocalDelegate == null) {
                 SetupLocalDeleget();
             }
-            LocalDelegate.AddConversationListener(listener);
+            LocalDelegate?.AddConversationListener(listener);
         }
         public static void EnableChatBot()
         {
