@@ -249,7 +249,7 @@ namespace Melvovan.Droid.Helpers
                     // Every element, deductions included, is measured against total earnings,
                     // giving 0 when earnings are zero. For example, a 500 deduction on 10,000
                     // earnings shows as 5.00%.
-                    float makeEarningCalculatedPercentage = paySlip.TOT_EARNINGS == 0.0f ? 0.0f : paySlipDetail.VALUE / paySlip.TOT_EARNINGS;
+                    float makeEarningCalculatedPercentage = paySlip == null || paySlip.TOT_EARNINGS == 0.0f ? 0.0f : paySlipDetail.VALUE / paySlip.TOT_EARNINGS;
                         
                     fitChart.MinValue = 0.0f;
                     fitChart.MaxValue = 1.0f;
