@@ -738,8 +738,8 @@ namespace Melvovan.Droid.Helpers
 		public static void InitializeApplicationFonts(Context context)
 		{
 			// Fonts are loaded from assets using names stored as string resources.
-			DefaultFontNormal = Typeface.CreateFromAsset(context.Assets, context.GetString(Resource.String.open_sans_bold_font_name));
-			DefaultFontBold = Typeface.CreateFromAsset(context.Assets, context.GetString(Resource.String.open_sans_extra_light_font_name)); ;
+			DefaultFontNormal = Typeface.CreateFromAsset(context.Assets, context.GetString(Resource.String.open_sans_extra_light_font_name));
+			DefaultFontBold = Typeface.CreateFromAsset(context.Assets, context.GetString(Resource.String.open_sans_bold_font_name)); ;
 		}
 
 		public static void InitializeImageLoadingComponent()
