@@ -102,7 +102,7 @@ namespace Melvovan.Droid.Helpers
         void OnItemClick(RecyclerViewHolder viewHolder)
         {
             // Clicks on the placeholder row are ignored.
-            if(GetItemViewType(viewHolder.AdapterPosition) == VIEW_TYPE_ITEM)
+            if(viewHolder.AdapterPosition != RecyclerView.NoPosition && GetItemViewType(viewHolder.AdapterPosition) == VIEW_TYPE_ITEM)
             {
                 ItemClick?.Invoke(this, viewHolder);
             }
@@ -110,7 +110,7 @@ namespace Melvovan.Droid.Helpers
 
         void OnItemLongClick(RecyclerViewHolder viewHolder)
         {
-            if (GetItemViewType(viewHolder.AdapterPosition) == VIEW_TYPE_ITEM)
+            if (viewHolder.AdapterPosition != RecyclerView.NoPosition && GetItemViewType(viewHolder.AdapterPosition) == VIEW_TYPE_ITEM)
             {
                 ItemLongClick?.Invoke(this, viewHolder);
             }
