@@ -184,6 +184,13 @@ namespace Melvovan.Droid.Activities
             MelvovanApp.NotificationsSystem.RegisterForPushNotifications();
         }
 
+        protected override void OnDestroy()
+        {
+            // Shuts down the read-aloud engine that the voice button started.
+            speechControl?.Dispose();
+            base.OnDestroy();
+        }
+
         #region UI 
 
         /// <summary>

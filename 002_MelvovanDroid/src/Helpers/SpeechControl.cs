@@ -82,6 +82,18 @@ namespace Melvovan.Droid.Helpers
             textToSpeechInitialized = true;
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && textToSpeech != null)
+            {
+                textToSpeechInitialized = false;
+                textToSpeech.Stop();
+                textToSpeech.Shutdown();
+                textToSpeech = null;
+            }
+            base.Dispose(disposing);
+        }
+
         List<string> AvailableLanguagesList()
         {
             List<string> languages = new List<string>();
