@@ -373,16 +373,16 @@ namespace Melvovan.Droid
             catch (System.Exception ex)
             {
                 progress.Dismiss();
-                MelvovanApp.HandleException((object)ex, Application.Context, AlertDisplayMode.Dialog);
+                MelvovanApp.HandleException((object)ex, context, AlertDisplayMode.Dialog);
             }
         }
 
         private void AndroidEnvironment_UnhandledExceptionRaiser(object sender, RaiseThrowableEventArgs e)
         {
-            // The full exception text goes into the collapsible details of the dialog.
-            MelvovanApp.HandleException((object)e.Exception, Application.Context, AlertDisplayMode.Dialog, e.Exception.ToString(), true);
+            // The full exception text is appended to the toast, which needs no activity window.
+            MelvovanApp.HandleException((object)e.Exception, Application.Context, AlertDisplayMode.Toast, e.Exception.ToString(), true);
             // Marking it handled stops the runtime from ending the process; the error is shown as
-            // a dialog instead.
+            // a toast instead.
             e.Handled = true;
         }
         #endregion
