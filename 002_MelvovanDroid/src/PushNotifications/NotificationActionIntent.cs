@@ -20,7 +20,7 @@ namespace Melvovan.Droid.PushNotifications
             {
                 // Matched case-insensitively; the sender sets "OpenNotification" and
                 // "DeleteNotification".
-                if (intent.Action.ToUpper() == "OPENNOTIFICATION")
+                if (intent.Action.ToUpperInvariant() == "OPENNOTIFICATION")
                 {
                     Intent detailsIntent = new Android.Content.Intent(this, typeof(Activities.NotificationDetails));
                     detailsIntent.PutExtra("notificationDetailsUrl", intent.GetStringExtra("notificationDetailsUrl"));
