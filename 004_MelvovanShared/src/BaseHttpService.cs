@@ -217,7 +217,9 @@ namespace Melvovan.Shared
         public async Task<FileStreamInfo> GetStreamAsync(string url, HttpMethod method, Dictionary<string, string> headerParameters = null,
             Language acceptLanguage = Language.English, HttpContent content = null, CancellationToken cancellationToken = default)
         {
-            using (var httpClient = new HttpClient())
+            // The client is kept alive when a stream is returned, since disposing it can abort that stream.
+            var httpClient = new HttpClient();
+            bool streamReturned = false;
             {
                 // Prepare default headers
                 this.PrepareDefaultHttpHeaders(httpClient, acceptLanguage);
@@ -276,9 +278,10 @@ namespace Melvovan.Shared
                         // A response without a Content-Type header throws here, and it is reported
                         // as 500.
                         resourceInfo.ContentType = response.Content.Headers.ContentType.MediaType;
-                        // The stream is returned after the client's using block ends, which
-                        // disposes the client; the caller owns the stream.
+                        // The client is not disposed on this path, so the stream stays readable;
+                        // the caller owns the stream.
                         resourceInfo.FileStream = await response.Content.ReadAsStreamAsync();
+                        streamReturned = true;
                         return resourceInfo;
                     }
                 }
@@ -293,6 +296,13 @@ namespace Melvovan.Shared
                 catch (Exception ex)
                 {
                     throw new MelvovanApiException(System.Net.HttpStatusCode.InternalServerError, (int)System.Net.HttpStatusCode.InternalServerError, ex.Message, developerMessage: ex.ToString());
+                }
+                finally
+                {
+                    if (!streamReturned)
+                    {
+                        httpClient.Dispose();
+                    }
                 }
             }
         }
