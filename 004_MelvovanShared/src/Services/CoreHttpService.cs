@@ -225,7 +225,7 @@ namespace Melvovan.Shared.Services
                 }
                 // Keys and values are written without URL encoding and leave a trailing "&". For
                 // example, {type: pending} plus the GUID gives "?type=pending&t=<guid>&".
-                pagePathWithFilters.Query = (string.IsNullOrWhiteSpace(pagePathWithFilters.Query) ? "?" : "&") + sb.ToString();
+                pagePathWithFilters.Query = (string.IsNullOrWhiteSpace(pagePathWithFilters.Query) ? "" : pagePathWithFilters.Query.TrimStart('?') + "&") + sb.ToString();
                 request.RequestUri = pagePathWithFilters.Uri;
             }
 
