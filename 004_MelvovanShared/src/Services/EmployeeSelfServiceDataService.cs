@@ -49,7 +49,7 @@ namespace Melvovan.Shared.Services
         public static async Task<List<DynamicSelfServiceColumn>> GetEmployeeSelfServicePageLayoutAsync(string url, DateTime effectiveDate, string contextFieldValue = "")
         {
             Dictionary<string, string> queryParams = new Dictionary<string, string>();
-            queryParams.Add("effectiveDate", effectiveDate.ToString("yyyy-MM-dd"));
+            queryParams.Add("effectiveDate", effectiveDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
             if (!string.IsNullOrWhiteSpace(contextFieldValue))
             {   
                 queryParams.Add("contextFieldValue", contextFieldValue);
