@@ -159,8 +159,8 @@ namespace Melvovan.WebAPI.Facade
                         }
                         throw apiException;
                     }
-                    // A success body that fails to read or deserialize is swallowed here, and the
-                    // method falls through to return default(T).
+                    // A success body that fails to read or deserialize is rethrown here and reported
+                    // through the catches below.
                     try
                     {
                         responseValue = await response.Content.ReadAsStringAsync();
@@ -168,7 +168,7 @@ namespace Melvovan.WebAPI.Facade
                     }
                     catch
                     {
-
+                        throw;
                     }
                 }
                 catch (HttpRequestException ex)
@@ -217,9 +217,9 @@ namespace Melvovan.WebAPI.Facade
             HttpContent content = null,
             CancellationToken cancellationToken = default)
         {
-            // The client is disposed when the method returns, so the returned stream may depend on
-            // a connection already released.
-            using (var httpClient = new HttpClient())
+            // The client stays open on success so the returned stream keeps its connection; it is
+            // disposed when the request fails.
+            var httpClient = new HttpClient();
             {
                 PrepareDefaultHttpHeaders(httpClient, acceptLanguage);
                 var httpRequestMessage = new HttpRequestMessage(method, url)
@@ -271,14 +271,17 @@ namespace Melvovan.WebAPI.Facade
                 }
                 catch (HttpRequestException ex)
                 {
+                    httpClient.Dispose();
                     throw new MelvovanApiException(HttpStatusCode.ExpectationFailed, 417, ex.Message, null, ex.ToString());
                 }
                 catch (MelvovanApiException ex)
                 {
+                    httpClient.Dispose();
                     throw ex;
                 }
                 catch (Exception ex)
                 {
+                    httpClient.Dispose();
                     throw new MelvovanApiException(HttpStatusCode.InternalServerError, 500, ex.Message, null, ex.ToString());
                 }
             }
