@@ -171,9 +171,12 @@ namespace Melvovan.WebAPI.Facade
             string requestUri = BuildUri(Settings.ServiceOrigin, $"/Employee/{targetEmployeeNumber}/SelfService/{selfServiceID}/Attachments/Process",
                 $"?action={action}");
 
-            // The request ID is used as the multipart boundary string, so it must be valid as a
-            // boundary.
-            MultipartFormDataContent multipartContent = new(attachment.SelfServiceRequestID);
+            // The request ID is used as the multipart boundary string when it is valid as a
+            // boundary; a blank or over-long ID falls back to a generated boundary.
+            MultipartFormDataContent multipartContent =
+                string.IsNullOrWhiteSpace(attachment.SelfServiceRequestID) || attachment.SelfServiceRequestID.Length > 70
+                    ? new MultipartFormDataContent()
+                    : new MultipartFormDataContent(attachment.SelfServiceRequestID);
 
             multipartContent.Add(new StringContent(JsonConvert.SerializeObject(attachment)), "attachment");
 
