@@ -50,7 +50,7 @@ namespace Melvovan.AndroidClient.PushNotifications
             if (!string.IsNullOrWhiteSpace(intent.Action))
             {
                 // The action is compared case-insensitively.
-                if (intent.Action.ToUpper() == "OPENNOTIFICATION")
+                if (intent.Action.ToUpperInvariant() == "OPENNOTIFICATION")
                 {
                     Intent notificationDetailsIntent = new Intent(this, typeof(Activities.NotificationDetails));
                     // -1 is passed on when the incoming intent has no notification id.
