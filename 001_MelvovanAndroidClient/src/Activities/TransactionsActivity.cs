@@ -351,7 +351,7 @@ namespace Melvovan.AndroidClient.Activities
 
         private void TransactionsAdaptor_ItemClick(object sender, RecyclerViewHolder viewHolder)
         {
-            if (isLoading)
+            if (isLoading || transactions == null)
                 return;
 
             // AdapterPosition indexes the same list handed to the adaptor.
