@@ -1,4 +1,4 @@
-// The fields of the Styleable arrays that Resource.3.designer.cs fills in its static constructor.
+// The fields of the Styleable arrays that Resource.Styleable.designer.cs fills in its static constructor.
 namespace Melvovan.AndroidClient
 {
 	public partial class Resource
