@@ -150,8 +150,7 @@ namespace Melvovan.AndroidClient.Activities
             employeePaySlips = null;
 
             // load pay slips
-            var resultEmployeePaySlips = await MelvovanApp.DashboardManagementService.GetEmployeePaySlipsAsync(targetEmployeeInfo != null ? targetEmployeeInfo.TargetEmployeeNumber : Data.CachedDataObjects.User?.EmployeeNumber, MelvovanApp.CurrentLanguage);
-            employeePaySlips = resultEmployeePaySlips;
+            employeePaySlips = await MelvovanApp.DashboardManagementService.GetEmployeePaySlipsAsync(targetEmployeeInfo != null ? targetEmployeeInfo.TargetEmployeeNumber : Data.CachedDataObjects.User?.EmployeeNumber, MelvovanApp.CurrentLanguage);
             // Sorted by ActionContextID descending so the newest slip comes first; a null result
             // stays null and leads to an empty list with a subtitle count of 0.
             employeePaySlips = employeePaySlips?

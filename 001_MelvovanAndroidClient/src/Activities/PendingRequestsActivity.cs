@@ -137,8 +137,7 @@ namespace Melvovan.AndroidClient.Activities
             // The list stays null while the request is in flight. If the call throws,
             // ShowEmployeePendingRequests is skipped and the field is left null.
             employeePendingRequests = null;
-            List<PendingRequest> notImportantPendingRequests = await MelvovanApp.NotificationManagementService.GetEmployeePendingRequestsAsync(CachedDataObjects.User?.EmployeeNumber, MelvovanApp.CurrentLanguage);
-            employeePendingRequests = notImportantPendingRequests;
+            employeePendingRequests = await MelvovanApp.NotificationManagementService.GetEmployeePendingRequestsAsync(CachedDataObjects.User?.EmployeeNumber, MelvovanApp.CurrentLanguage);
         }
 
         void ShowEmployeePendingRequests()

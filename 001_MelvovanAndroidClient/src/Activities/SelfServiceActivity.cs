@@ -186,8 +186,7 @@ namespace Melvovan.AndroidClient.Activities
 
             try
             {
-                SelfServiceRequestSync result = await MelvovanApp.SelfServiceManagementService.SyncSelfServiceRequestAsync(targetEmployeeNumber, selfServiceRequest.SelfServiceID, selfServiceRequest, MelvovanApp.CurrentLanguage);
-                selfServiceRequestSync = result;
+                selfServiceRequestSync = await MelvovanApp.SelfServiceManagementService.SyncSelfServiceRequestAsync(targetEmployeeNumber, selfServiceRequest.SelfServiceID, selfServiceRequest, MelvovanApp.CurrentLanguage);
                 // Syncs only refresh fields, so attachments are never processed here.
                 // SubmitSelfServiceRequest turns this flag on only for the final submit.
                 selfServiceRequest.ProcessAttachments = false;

@@ -314,16 +314,12 @@ namespace Melvovan.AndroidClient.Fragments
         {
             if (employeeAccrualBalancesDashboardInfo != null)
             {
-                var employeeAccrualBalancesResult = await MelvovanApp.DashboardManagementService.GetEmployeeAccrualBalancesAsync(targetEmployeeInfo != null ? targetEmployeeInfo.TargetEmployeeNumber : CachedDataObjects.User?.EmployeeNumber, MelvovanApp.CurrentLanguage);
-
-                employeeAccrualBalances = employeeAccrualBalancesResult;
+                employeeAccrualBalances = await MelvovanApp.DashboardManagementService.GetEmployeeAccrualBalancesAsync(targetEmployeeInfo != null ? targetEmployeeInfo.TargetEmployeeNumber : CachedDataObjects.User?.EmployeeNumber, MelvovanApp.CurrentLanguage);
             }
 
             if (employeePaySlipsDashboardInfo != null)
             {
-                var employeePaySlipsResult = await MelvovanApp.DashboardManagementService.GetEmployeePaySlipsAsync(targetEmployeeInfo != null ? targetEmployeeInfo.TargetEmployeeNumber : CachedDataObjects.User?.EmployeeNumber, MelvovanApp.CurrentLanguage);
-
-                employeePaySlips = employeePaySlipsResult;
+                employeePaySlips = await MelvovanApp.DashboardManagementService.GetEmployeePaySlipsAsync(targetEmployeeInfo != null ? targetEmployeeInfo.TargetEmployeeNumber : CachedDataObjects.User?.EmployeeNumber, MelvovanApp.CurrentLanguage);
 
                 if (employeePaySlips != null)
                 {
@@ -334,18 +330,14 @@ namespace Melvovan.AndroidClient.Fragments
 
                     if (lastEmployeePaySlip != null)
                     {
-                        var employeePaySlipsDetailsResult = await MelvovanApp.DashboardManagementService.GetEmployeePaySlipDetailsAsync(targetEmployeeInfo != null ? targetEmployeeInfo.TargetEmployeeNumber : CachedDataObjects.User?.EmployeeNumber, lastEmployeePaySlip.ActionContextID, lastEmployeePaySlip.AssignmentID, MelvovanApp.CurrentLanguage);
-
-                        employeePaySlipDetails = employeePaySlipsDetailsResult;
+                        employeePaySlipDetails = await MelvovanApp.DashboardManagementService.GetEmployeePaySlipDetailsAsync(targetEmployeeInfo != null ? targetEmployeeInfo.TargetEmployeeNumber : CachedDataObjects.User?.EmployeeNumber, lastEmployeePaySlip.ActionContextID, lastEmployeePaySlip.AssignmentID, MelvovanApp.CurrentLanguage);
                     }
                 }
             }
 
             if (employeeAbsenceHistoryDashboardInfo != null)
             {
-                var employeeAbsenceHistoryResult = await MelvovanApp.DashboardManagementService.GetEmployeeAbsenceHistoryAsync(targetEmployeeInfo != null ? targetEmployeeInfo.TargetEmployeeNumber : CachedDataObjects.User?.EmployeeNumber, MelvovanApp.CurrentLanguage);
-
-                employeeAbsenceHistory = employeeAbsenceHistoryResult;
+                employeeAbsenceHistory = await MelvovanApp.DashboardManagementService.GetEmployeeAbsenceHistoryAsync(targetEmployeeInfo != null ? targetEmployeeInfo.TargetEmployeeNumber : CachedDataObjects.User?.EmployeeNumber, MelvovanApp.CurrentLanguage);
 
                 if (employeeAbsenceHistory != null)
                 {
@@ -359,9 +351,7 @@ namespace Melvovan.AndroidClient.Fragments
 
             if (employeeAppraisalHistoryDashboardInfo != null)
             {
-                var employeeAppraisalHistoryResult = await MelvovanApp.DashboardManagementService.GetEmployeeAppraisalHistoryAsync(targetEmployeeInfo != null ? targetEmployeeInfo.TargetEmployeeNumber : CachedDataObjects.User?.EmployeeNumber, MelvovanApp.CurrentLanguage);
-
-                employeeAppraisalHistory = employeeAppraisalHistoryResult;
+                employeeAppraisalHistory = await MelvovanApp.DashboardManagementService.GetEmployeeAppraisalHistoryAsync(targetEmployeeInfo != null ? targetEmployeeInfo.TargetEmployeeNumber : CachedDataObjects.User?.EmployeeNumber, MelvovanApp.CurrentLanguage);
 
                 if (employeeAppraisalHistory != null)
                 {
@@ -372,9 +362,7 @@ namespace Melvovan.AndroidClient.Fragments
 
             if (employeeTrainingHistoryDashboardInfo != null)
             {
-                var employeeTrainingHistoryResult = await MelvovanApp.DashboardManagementService.GetEmployeeTrainingHistoryAsync(targetEmployeeInfo != null ? targetEmployeeInfo.TargetEmployeeNumber : CachedDataObjects.User?.EmployeeNumber, MelvovanApp.CurrentLanguage);
-
-                employeeTrainingHistory = employeeTrainingHistoryResult;
+                employeeTrainingHistory = await MelvovanApp.DashboardManagementService.GetEmployeeTrainingHistoryAsync(targetEmployeeInfo != null ? targetEmployeeInfo.TargetEmployeeNumber : CachedDataObjects.User?.EmployeeNumber, MelvovanApp.CurrentLanguage);
 
                 if (employeeTrainingHistory != null)
                 {
@@ -385,9 +373,7 @@ namespace Melvovan.AndroidClient.Fragments
 
             if (employeeBasicSalaryHistoryDashboardInfo != null)
             {
-                var employeeBasicSalaryHistoryResult = await MelvovanApp.DashboardManagementService.GetEmployeeBasicSalaryHistoryAsync(targetEmployeeInfo != null ? targetEmployeeInfo.TargetEmployeeNumber : CachedDataObjects.User?.EmployeeNumber, MelvovanApp.CurrentLanguage);
-
-                employeeBasicSalaryHistory = employeeBasicSalaryHistoryResult;
+                employeeBasicSalaryHistory = await MelvovanApp.DashboardManagementService.GetEmployeeBasicSalaryHistoryAsync(targetEmployeeInfo != null ? targetEmployeeInfo.TargetEmployeeNumber : CachedDataObjects.User?.EmployeeNumber, MelvovanApp.CurrentLanguage);
 
                 if (employeeBasicSalaryHistory != null)
                 {

@@ -214,9 +214,7 @@ namespace Melvovan.AndroidClient.Fragments
                 // show clears the adapter instead of showing stale rows.
                 subordinates = null;
 
-                var vSubordinates = await MelvovanApp.HumanResourcesService.GetEmployeeSubordinatesAsync(employeeNumber, MelvovanApp.CurrentLanguage);
-
-                subordinates = vSubordinates;
+                subordinates = await MelvovanApp.HumanResourcesService.GetEmployeeSubordinatesAsync(employeeNumber, MelvovanApp.CurrentLanguage);
             }
         }
 
