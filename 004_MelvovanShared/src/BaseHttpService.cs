@@ -220,89 +220,87 @@ namespace Melvovan.Shared
             // The client is kept alive when a stream is returned, since disposing it can abort that stream.
             var httpClient = new HttpClient();
             bool streamReturned = false;
+            // Prepare default headers
+            this.PrepareDefaultHttpHeaders(httpClient, acceptLanguage);
+
+            // Prepare the request
+            var request = new HttpRequestMessage(method, url) { Content = content };
+
+            // Add required headers
+            if (headerParameters != null)
             {
-                // Prepare default headers
-                this.PrepareDefaultHttpHeaders(httpClient, acceptLanguage);
-
-                // Prepare the request
-                var request = new HttpRequestMessage(method, url) { Content = content };
-
-                // Add required headers
-                if (headerParameters != null)
+                foreach (var param in headerParameters)
                 {
-                    foreach (var param in headerParameters)
-                    {
-                        request.Headers.Add(param.Key, param.Value);
-                    }
+                    request.Headers.Add(param.Key, param.Value);
                 }
+            }
 
-                // Make sure the url is not cached
-                var uriBuilder = new UriBuilder(request.RequestUri);
-                uriBuilder.Query = string.IsNullOrWhiteSpace(uriBuilder.Query) ? "?t=" + Guid.NewGuid().ToString() : uriBuilder.Query + "&t=" + Guid.NewGuid().ToString();
-                request.RequestUri = uriBuilder.Uri;
+            // Make sure the url is not cached
+            var uriBuilder = new UriBuilder(request.RequestUri);
+            uriBuilder.Query = string.IsNullOrWhiteSpace(uriBuilder.Query) ? "?t=" + Guid.NewGuid().ToString() : uriBuilder.Query + "&t=" + Guid.NewGuid().ToString();
+            request.RequestUri = uriBuilder.Uri;
 
-                // Send the request
-                string responseValue = "";
-                try
+            // Send the request
+            string responseValue = "";
+            try
+            {
+                // Reading headers only lets the body stream without being buffered in memory.
+                HttpResponseMessage response = await httpClient.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, cancellationToken);
+
+                if (!response.IsSuccessStatusCode)
                 {
-                    // Reading headers only lets the body stream without being buffered in memory.
-                    HttpResponseMessage response = await httpClient.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, cancellationToken);
-
-                    if (!response.IsSuccessStatusCode)
+                    MelvovanApiException apiException = null;
+                    try
                     {
-                        MelvovanApiException apiException = null;
-                        try
+                        responseValue = await response.Content.ReadAsStringAsync();
+                        if (!string.IsNullOrWhiteSpace(responseValue))
                         {
-                            responseValue = await response.Content.ReadAsStringAsync();
-                            if (!string.IsNullOrWhiteSpace(responseValue))
-                            {
-                                apiException = JsonConvert.DeserializeObject<MelvovanApiException>(responseValue);
-                            }
-                            else
-                            {
-                                apiException = new MelvovanApiException(response.StatusCode, (int)response.StatusCode, response.ReasonPhrase);
-                            }
+                            apiException = JsonConvert.DeserializeObject<MelvovanApiException>(responseValue);
                         }
-                        catch (Exception ex)
+                        else
                         {
-                            // Unlike SendRequestAsync, the message here is the parse error, not
-                            // the response body.
-                            apiException = new MelvovanApiException(response.StatusCode, (int)response.StatusCode, ex.Message, developerMessage: ex.ToString());
+                            apiException = new MelvovanApiException(response.StatusCode, (int)response.StatusCode, response.ReasonPhrase);
                         }
-                        throw apiException;
                     }
-                    else
+                    catch (Exception ex)
                     {
-                        var resourceInfo = new FileStreamInfo();
-                        resourceInfo.FileName = response.Content.Headers.ContentDisposition?.FileName ?? "";
-                        // A response without a Content-Type header throws here, and it is reported
-                        // as 500.
-                        resourceInfo.ContentType = response.Content.Headers.ContentType.MediaType;
-                        // The client is not disposed on this path, so the stream stays readable;
-                        // the caller owns the stream.
-                        resourceInfo.FileStream = await response.Content.ReadAsStreamAsync();
-                        streamReturned = true;
-                        return resourceInfo;
+                        // Unlike SendRequestAsync, the message here is the parse error, not
+                        // the response body.
+                        apiException = new MelvovanApiException(response.StatusCode, (int)response.StatusCode, ex.Message, developerMessage: ex.ToString());
                     }
+                    throw apiException;
                 }
-                catch (HttpRequestException ex)
+                else
                 {
-                    throw new MelvovanApiException(System.Net.HttpStatusCode.ExpectationFailed, (int)System.Net.HttpStatusCode.ExpectationFailed, ex.Message, developerMessage: ex.ToString());
+                    var resourceInfo = new FileStreamInfo();
+                    resourceInfo.FileName = response.Content.Headers.ContentDisposition?.FileName ?? "";
+                    // A response without a Content-Type header throws here, and it is reported
+                    // as 500.
+                    resourceInfo.ContentType = response.Content.Headers.ContentType.MediaType;
+                    // The client is not disposed on this path, so the stream stays readable;
+                    // the caller owns the stream.
+                    resourceInfo.FileStream = await response.Content.ReadAsStreamAsync();
+                    streamReturned = true;
+                    return resourceInfo;
                 }
-                catch (MelvovanApiException)
+            }
+            catch (HttpRequestException ex)
+            {
+                throw new MelvovanApiException(System.Net.HttpStatusCode.ExpectationFailed, (int)System.Net.HttpStatusCode.ExpectationFailed, ex.Message, developerMessage: ex.ToString());
+            }
+            catch (MelvovanApiException)
+            {
+                throw;
+            }
+            catch (Exception ex)
+            {
+                throw new MelvovanApiException(System.Net.HttpStatusCode.InternalServerError, (int)System.Net.HttpStatusCode.InternalServerError, ex.Message, developerMessage: ex.ToString());
+            }
+            finally
+            {
+                if (!streamReturned)
                 {
-                    throw;
-                }
-                catch (Exception ex)
-                {
-                    throw new MelvovanApiException(System.Net.HttpStatusCode.InternalServerError, (int)System.Net.HttpStatusCode.InternalServerError, ex.Message, developerMessage: ex.ToString());
-                }
-                finally
-                {
-                    if (!streamReturned)
-                    {
-                        httpClient.Dispose();
-                    }
+                    httpClient.Dispose();
                 }
             }
         }

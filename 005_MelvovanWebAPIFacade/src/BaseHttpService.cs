@@ -220,70 +220,68 @@ namespace Melvovan.WebAPI.Facade
             // The client stays open on success so the returned stream keeps its connection; it is
             // disposed when the request fails.
             var httpClient = new HttpClient();
+            PrepareDefaultHttpHeaders(httpClient, acceptLanguage);
+            var httpRequestMessage = new HttpRequestMessage(method, url)
             {
-                PrepareDefaultHttpHeaders(httpClient, acceptLanguage);
-                var httpRequestMessage = new HttpRequestMessage(method, url)
+                Content = content
+            };
+            if (headerParameters != null)
+            {
+                foreach (var header in headerParameters)
                 {
-                    Content = content
-                };
-                if (headerParameters != null)
-                {
-                    foreach (var header in headerParameters)
-                    {
-                        httpRequestMessage.Headers.Add(header.Key, header.Value);
-                    }
+                    httpRequestMessage.Headers.Add(header.Key, header.Value);
                 }
-                UriBuilder uriBuilder = new UriBuilder(httpRequestMessage.RequestUri);
-                uriBuilder.Query = String.IsNullOrWhiteSpace(uriBuilder.Query) ? "?t=" + Guid.NewGuid().ToString() : uriBuilder.Query + "&t=" + Guid.NewGuid().ToString();
-                httpRequestMessage.RequestUri = uriBuilder.Uri;
-                string responseValue = "";
-                try
-                {
-                    var response = await httpClient.SendAsync(httpRequestMessage, HttpCompletionOption.ResponseHeadersRead, cancellationToken);
+            }
+            UriBuilder uriBuilder = new UriBuilder(httpRequestMessage.RequestUri);
+            uriBuilder.Query = String.IsNullOrWhiteSpace(uriBuilder.Query) ? "?t=" + Guid.NewGuid().ToString() : uriBuilder.Query + "&t=" + Guid.NewGuid().ToString();
+            httpRequestMessage.RequestUri = uriBuilder.Uri;
+            string responseValue = "";
+            try
+            {
+                var response = await httpClient.SendAsync(httpRequestMessage, HttpCompletionOption.ResponseHeadersRead, cancellationToken);
 
-                    if (!response.IsSuccessStatusCode)
+                if (!response.IsSuccessStatusCode)
+                {
+                    MelvovanApiException apiException = null;
+                    try
                     {
-                        MelvovanApiException apiException = null;
-                        try
+                        responseValue = await response.Content.ReadAsStringAsync();
+                        if (!String.IsNullOrWhiteSpace(responseValue))
                         {
-                            responseValue = await response.Content.ReadAsStringAsync();
-                            if (!String.IsNullOrWhiteSpace(responseValue))
-                            {
-                                apiException = JsonConvert.DeserializeObject<MelvovanApiException>(responseValue);
-                            }
-                            else
-                            {
-                                apiException = new MelvovanApiException(response.StatusCode, (int)response.StatusCode, response.ReasonPhrase, null, "");
-                            }
+                            apiException = JsonConvert.DeserializeObject<MelvovanApiException>(responseValue);
                         }
-                        catch (Exception ex)
+                        else
                         {
-                            apiException = new MelvovanApiException(response.StatusCode, (int)response.StatusCode, ex.Message, null, ex.ToString());
+                            apiException = new MelvovanApiException(response.StatusCode, (int)response.StatusCode, response.ReasonPhrase, null, "");
                         }
-                        throw apiException;
                     }
-                    return new FileStreamInfo()
+                    catch (Exception ex)
                     {
-                        FileName = response.Content.Headers.ContentDisposition?.FileName ?? "",
-                        ContentType = response.Content.Headers.ContentType.MediaType,
-                        FileStream = await response.Content.ReadAsStreamAsync()
-                    };
+                        apiException = new MelvovanApiException(response.StatusCode, (int)response.StatusCode, ex.Message, null, ex.ToString());
+                    }
+                    throw apiException;
                 }
-                catch (HttpRequestException ex)
+                return new FileStreamInfo()
                 {
-                    httpClient.Dispose();
-                    throw new MelvovanApiException(HttpStatusCode.ExpectationFailed, 417, ex.Message, null, ex.ToString());
-                }
-                catch (MelvovanApiException ex)
-                {
-                    httpClient.Dispose();
-                    throw ex;
-                }
-                catch (Exception ex)
-                {
-                    httpClient.Dispose();
-                    throw new MelvovanApiException(HttpStatusCode.InternalServerError, 500, ex.Message, null, ex.ToString());
-                }
+                    FileName = response.Content.Headers.ContentDisposition?.FileName ?? "",
+                    ContentType = response.Content.Headers.ContentType.MediaType,
+                    FileStream = await response.Content.ReadAsStreamAsync()
+                };
+            }
+            catch (HttpRequestException ex)
+            {
+                httpClient.Dispose();
+                throw new MelvovanApiException(HttpStatusCode.ExpectationFailed, 417, ex.Message, null, ex.ToString());
+            }
+            catch (MelvovanApiException ex)
+            {
+                httpClient.Dispose();
+                throw ex;
+            }
+            catch (Exception ex)
+            {
+                httpClient.Dispose();
+                throw new MelvovanApiException(HttpStatusCode.InternalServerError, 500, ex.Message, null, ex.ToString());
             }
         }
 
