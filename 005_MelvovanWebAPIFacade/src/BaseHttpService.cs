@@ -175,7 +175,7 @@ namespace Melvovan.WebAPI.Facade
                 {
                     // Transport failures (DNS, refused connection) are reported as 417 so callers
                     // see one exception type for every failure.
-                    throw new MelvovanApiException(HttpStatusCode.ExpectationFailed, 417, ex.Message, null, ex.ToString());
+                    throw new MelvovanApiException(HttpStatusCode.ExpectationFailed, (int)HttpStatusCode.ExpectationFailed, ex.Message, null, ex.ToString());
                 }
                 catch (MelvovanApiException ex)
                 {
@@ -187,7 +187,7 @@ namespace Melvovan.WebAPI.Facade
                 {
                     // Anything else, including a timeout surfacing as TaskCanceledException,
                     // becomes a 500.
-                    throw new MelvovanApiException(HttpStatusCode.InternalServerError, 500, ex.Message, null, ex.ToString());
+                    throw new MelvovanApiException(HttpStatusCode.InternalServerError, (int)HttpStatusCode.InternalServerError, ex.Message, null, ex.ToString());
                 }
                 return default(T);
             }
@@ -271,7 +271,7 @@ namespace Melvovan.WebAPI.Facade
             catch (HttpRequestException ex)
             {
                 httpClient.Dispose();
-                throw new MelvovanApiException(HttpStatusCode.ExpectationFailed, 417, ex.Message, null, ex.ToString());
+                throw new MelvovanApiException(HttpStatusCode.ExpectationFailed, (int)HttpStatusCode.ExpectationFailed, ex.Message, null, ex.ToString());
             }
             catch (MelvovanApiException ex)
             {
@@ -281,7 +281,7 @@ namespace Melvovan.WebAPI.Facade
             catch (Exception ex)
             {
                 httpClient.Dispose();
-                throw new MelvovanApiException(HttpStatusCode.InternalServerError, 500, ex.Message, null, ex.ToString());
+                throw new MelvovanApiException(HttpStatusCode.InternalServerError, (int)HttpStatusCode.InternalServerError, ex.Message, null, ex.ToString());
             }
         }
 

@@ -273,7 +273,7 @@ namespace Melvovan.Shared.Services
             }
             catch (HttpRequestException exp)
             {
-                throw new HttpCustomException(HttpStatusCode.ExpectationFailed, 417, exp.Message);
+                throw new HttpCustomException(HttpStatusCode.ExpectationFailed, (int)HttpStatusCode.ExpectationFailed, exp.Message);
             }
             // parse the response into an object
             try
