@@ -169,7 +169,7 @@ namespace Melvovan.AndroidClient.Fragments
                 // the flag and raises the event.
                 MelvovanApp.HandleException(exception, Context);
 
-                // Keep the rows in step with the list after a failed load
+                // Keeps the rows in step with the list after a failed load.
                 ShowEmployeeSubordinates();
             }
             finally
