@@ -44,8 +44,8 @@ namespace Melvovan.AndroidClient.PushNotifications
             // before any handler touches it.
             MelvovanApp.InitializeApplication(false);
 
-            // The indexer throws if the payload has no "messageType" key.
-            var messageType = message.Data["messageType"];
+            // A payload with no "messageType" key leaves it null, and the message is ignored.
+            message.Data.TryGetValue("messageType", out string messageType);
 
             if (!string.IsNullOrWhiteSpace(messageType))
             {

@@ -99,7 +99,7 @@ namespace Melvovan.Tests.Jobs
         }
 
         [Fact]
-        public void PushForAnotherUser_ShowsNothingAndLeavesTheList()
+        public void PushForAnotherUserOrWithNoType_ShowsNothingAndLeavesTheList()
         {
             using (var app = new AppFixture())
             {
@@ -107,6 +107,7 @@ namespace Melvovan.Tests.Jobs
                 var item = SubmitLetterRequest(app);
 
                 app.Push("messageType=WorkItemAdded", "notificationIDs=" + item.NotificationID, "userName=sara");
+                app.Push("notificationIDs=" + item.NotificationID, "userName=noura");
 
                 Assert.Equal(new[] { "(no notifications)" }, Lines(app.Notifications()));
                 Assert.Equal(before, app.Screen());
