@@ -210,9 +210,9 @@ namespace Melvovan.AndroidClient.Activities
                 }
                 else
                 {
-                    // The adaptor was built over an earlier list instance; after a refresh the
-                    // field holds a new list, so this notify only shows new rows if the adaptor
-                    // reads through to that list.
+                    // A refresh gives a new list, so the adaptor is pointed at it before the
+                    // notify.
+                    employeeTrainingHistoryItemsAdaptor.ItemsDataSource = employeeTrainingHistory;
                     employeeTrainingHistoryItemsAdaptor.NotifyDataSetChanged();
                 }
             }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Xml.Linq;
 using Melvovan.AndroidClient;
 using Melvovan.AndroidClient.Data;
+using Melvovan.Models.LearningManagement;
 using Melvovan.Server;
 using Melvovan.Shared;
 using Melvovan.Tests.Support;
@@ -142,6 +143,14 @@ namespace Melvovan.Tests.Jobs
                 var classes = sara.TrainingHistory.OrderByDescending(t => t.ClassStartDate).ToList();
                 Assert.Equal(classes.Count, CountOf(screen, "ClassHistoryItemViewClassName"));
                 Assert.True(screen.IndexOf(classes[0].ClassNameEN) < screen.IndexOf(classes[1].ClassNameEN));
+
+                // A pull after a new class shows it first.
+                sara.TrainingHistory.Add(new EmployeeTrainingHistory() { ClassNameEN = "Negotiation skills", ClassStartDate = classes[0].ClassStartDate.AddDays(1) });
+                app.Pull("uiEmployeeTrainingHistorySwipeRefresh");
+                app.Wait();
+                screen = app.Screen();
+                Assert.Equal(classes.Count + 1, CountOf(screen, "ClassHistoryItemViewClassName"));
+                Assert.True(screen.IndexOf("Negotiation skills") < screen.IndexOf(classes[0].ClassNameEN));
 
                 screen = OpenFromCard(app, "uiAllBasicSalaryHistory");
                 var salaries = sara.BasicSalaryHistory.OrderByDescending(s => s.StartDate).ToList();
