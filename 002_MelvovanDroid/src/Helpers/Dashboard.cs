@@ -436,14 +436,13 @@ namespace Melvovan.Droid.Helpers
                 int arrowImgResourceID = Resource.Drawable.arrow_filled_up_black;
                 Android.Graphics.Color myColor = new Android.Graphics.Color(container.Context.GetColor(arrowColorID));
 
-                // The drawable and colour chosen for each sign follow these mappings as written.
-                // Check them against the resources before changing anything.
-                if (employeeBasicSalaryHistory.DELTA > 0.0f)
+                // A rise shows the green up arrow and a fall the black down arrow.
+                if (employeeBasicSalaryHistory.DELTA < 0.0f)
                 {
                     arrowColorID = Resource.Color.colorClientTheme;
                     arrowImgResourceID = Resource.Drawable.arrow_filled_down_black;
                 }
-                else if (employeeBasicSalaryHistory.DELTA < 0.0f)
+                else if (employeeBasicSalaryHistory.DELTA > 0.0f)
                 {
                     arrowColorID = Resource.Color.ClientInfoButtonColor;
                     arrowImgResourceID = Resource.Drawable.arrow_filled_up_green;
