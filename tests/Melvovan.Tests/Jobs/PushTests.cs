@@ -14,7 +14,7 @@ namespace Melvovan.Tests.Jobs
     /// <summary>
     /// Push notifications for a manager (noura): the device's enrolment, a pushed work item in the
     /// status bar and the open work list, opening it from its notification, and a push meant for
-    /// another user.
+    /// another user or with no type.
     /// </summary>
     [Collection(AppCollection.Name)]
     public class PushTests
